@@ -1,0 +1,83 @@
+using LANNOLOR.Solutions.Generic;
+using System;
+using System.Collections.Generic;
+
+namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
+{
+    public static class RCCalculate
+    {
+        public static double? QCalculate(double? level, double? c, double? n, double? h0)
+        {
+            double? q;
+
+            double qLog = Math.Log(Convert.ToDouble(c));
+            double? nLog = n;
+
+            double? H1mH0 = level - h0;
+
+
+            double hLog = Math.Log(Convert.ToDouble(H1mH0));
+            nLog *= hLog;
+
+            double? qn = qLog + nLog;
+
+            q = (qn != null) ? Math.Exp(Convert.ToDouble(qn)) : double.NaN;
+            return q;
+        }
+
+        public static double HCalculate(double discharge, double c, double n, double h0)
+        {
+            double? h = Math.Pow(discharge / c, 1.0 / n) + h0;
+            return (double)h;
+        }
+
+        public static IDataSeries TruncateDSByPeriod(IDataSeries ds, DateTime start, DateTime end, IDataSeries result)
+        {
+            if (ds != null)
+            {
+                IList<IDataSeriesValuePair> values = new List<IDataSeriesValuePair>();
+                IList<IDataSeriesValuePair> pairs = ds.GetAll();
+                DateTime time;
+                foreach (IDataSeriesValuePair p in pairs)
+                {
+                    time = Convert.ToDateTime(p.XValue);
+                    if (CompareTimesByYearMonthDay(time, start) >= 0 && CompareTimesByYearMonthDay(time, end) <= 0)
+                    {
+                        values.Add(p);
+                    }
+                }
+
+                result.SetData(values);
+            }
+            return result;
+        }
+        public static int CompareTimesByYearMonthDay(DateTime t1, DateTime t2)
+        {
+            int result = -1;
+            if (t1.Year > t2.Year)
+            {
+                result = 1;
+            }
+            else if (t1.Year == t2.Year)
+            {
+                if (t1.Month > t2.Month)
+                {
+                    result = 1;
+                }
+                else if (t1.Month == t2.Month)
+                {
+                    if (t1.Day > t2.Day)
+                    {
+                        result = 1;
+                    }
+                    else if (t1.Day == t2.Day)
+                    {
+                        result = 0;
+                    }
+                }
+            }
+
+            return result;
+        }
+    }
+}
