@@ -1,0 +1,1 @@
+namespace LANNOLOR.Solutions.Generic { }
