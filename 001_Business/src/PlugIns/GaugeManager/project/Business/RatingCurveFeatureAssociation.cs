@@ -19,6 +19,10 @@ namespace LANNOLOR.Solutions.GaugeManager.Business
 		// Child associations
 		protected RatingCurve _ratingCurve = null;
 
+		// The application whose GIS module names the feature class
+		[NonSerialized]
+		internal IApplication _app;
+
 		#endregion
 
 		#region ~
@@ -105,6 +109,16 @@ namespace LANNOLOR.Solutions.GaugeManager.Business
 				_ratingCurveId = value;
 				this.SetModified(true);
 				this.OnPropertyChanged("RatingCurveId");
+			}
+		}
+
+		public virtual string FeatureClassName
+		{
+			get
+			{
+				var gisModule = (GISManager.Interfaces.IGISModule)_app.Modules.Get(typeof(GISManager.Interfaces.IGISModule));
+				var featureClass = gisModule == null ? null : gisModule.FeatureClassList.Fetch(_featureClassId);
+				return featureClass == null ? null : featureClass.Name;
 			}
 		}
 
