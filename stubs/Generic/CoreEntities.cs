@@ -8,6 +8,7 @@ using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
+using System.Xml;
 
 namespace LANNOLOR.Solutions.Generic
 {
@@ -28,6 +29,7 @@ namespace LANNOLOR.Solutions.Generic
 		int Count { get; }
 		T CreateNew();
 		void Add(T entity);
+		void Add(IList<T> entities);
 		void Update(T entity);
 		void Delete(object id);
 		void Delete(IList<T> entities);
@@ -46,7 +48,14 @@ namespace LANNOLOR.Solutions.Generic
 		Like
 	}
 
-	public class QueryElement
+	public interface IQueryElement
+	{
+		string PropertyName { get; }
+		object Value { get; }
+		QueryOperator Operator { get; }
+	}
+
+	public class QueryElement : IQueryElement
 	{
 		public QueryElement(string propertyName, object value, QueryOperator queryOperator)
 		{
@@ -60,20 +69,21 @@ namespace LANNOLOR.Solutions.Generic
 		public QueryOperator Operator { get; private set; }
 
 		/// <summary>True when the entity's property that the path names ("RatingCurve.Id" -> RatingCurveId, "groupid" -> GroupId) meets the element.</summary>
-		public bool IsMetBy(object entity)
+		internal static bool IsMetBy(IQueryElement element, object entity)
 		{
-			string name = PropertyName.Replace(".", "");
+			string name = element.PropertyName.Replace(".", "");
 			PropertyInfo property = entity.GetType().GetProperties()
 				.FirstOrDefault(p => p.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
 			if (property == null)
-				throw new ArgumentException(string.Format("{0} has no property {1}", entity.GetType().Name, PropertyName));
+				throw new ArgumentException(string.Format("{0} has no property {1}", entity.GetType().Name, element.PropertyName));
 			object actual = property.GetValue(entity, null);
-			if (Operator == QueryOperator.Like)
+			object value = element.Value;
+			if (element.Operator == QueryOperator.Like)
 			{
-				string pattern = "^" + Regex.Escape(Convert.ToString(Value)).Replace("\\*", ".*") + "$";
+				string pattern = "^" + Regex.Escape(Convert.ToString(value)).Replace("\\*", ".*") + "$";
 				return actual != null && Regex.IsMatch(actual.ToString(), pattern, RegexOptions.IgnoreCase);
 			}
-			return Equals(actual, Value) || (actual != null && Value != null && actual.ToString() == Value.ToString());
+			return Equals(actual, value) || (actual != null && value != null && actual.ToString() == value.ToString());
 		}
 	}
 
@@ -90,14 +100,36 @@ namespace LANNOLOR.Solutions.Generic
 		void Delete(object id);
 	}
 
-	public interface IQuery : IEnumerable<QueryElement>
+	public interface IQuery : IEnumerable<IQueryElement>
 	{
-		void Add(QueryElement element);
+		int Count { get; }
+		void Add(IQueryElement element);
 	}
 
 	/// <summary>A conjunction of query elements; an empty query meets every entity.</summary>
-	public class Query : List<QueryElement>, IQuery
+	public class Query : List<IQueryElement>, IQuery
 	{
+		/// <summary>Writes each element as a child "Element" (property, operator, value as text).</summary>
+		public void Serialize(XmlElement xmlElement)
+		{
+			foreach (IQueryElement element in this)
+			{
+				XmlElement child = xmlElement.OwnerDocument.CreateElement("Element");
+				child.SetAttribute("Property", element.PropertyName);
+				child.SetAttribute("Operator", element.Operator.ToString());
+				child.SetAttribute("Value", Convert.ToString(element.Value));
+				xmlElement.AppendChild(child);
+			}
+		}
+
+		public void Deserialize(XmlElement xmlElement)
+		{
+			foreach (XmlElement child in xmlElement.ChildNodes.OfType<XmlElement>())
+			{
+				Add(new QueryElement(child.GetAttribute("Property"), child.GetAttribute("Value"),
+					(QueryOperator)Enum.Parse(typeof(QueryOperator), child.GetAttribute("Operator"))));
+			}
+		}
 	}
 }
 
@@ -211,6 +243,7 @@ namespace LANNOLOR.Solutions.Generic.Business
 			return _CreateNew();
 		}
 
+		public void Add(IList<T> entities) { foreach (T e in entities.ToList()) Add(e); }
 		public void Add(T entity)
 		{
 			_DAOWriter.Create(entity);
@@ -311,7 +344,7 @@ namespace LANNOLOR.Solutions.Generic.Data
 
 		public IList<T> Read(IQuery query)
 		{
-			return _table.Values.Where(e => query.All(element => element.IsMetBy(e))).Select(e => (T)((BaseEntity)e)._Copy()).ToList();
+			return _table.Values.Where(e => query.All(element => QueryElement.IsMetBy(element, e))).Select(e => (T)((BaseEntity)e)._Copy()).ToList();
 		}
 
 		public void Create(T entity)
