@@ -1,0 +1,46 @@
+// Stand-in for the LANNOLOR Solutions host's table data view (a form holding a CustomDataGridView) and its grid and row.
+using System.Windows.Forms;
+
+namespace LANNOLOR.Solutions.Generic.UI
+{
+	public enum ColumnWidthOption
+	{
+		None, FillRemainingSpace
+	}
+
+	/// <summary>A table view: a form whose grid fills it; subclasses fill the grid.</summary>
+	public class DataTableDataView : Form
+	{
+		protected IShell _shell;
+		protected CustomDataGridView _DataGridView;
+
+		public DataTableDataView()
+		{
+			_DataGridView = new CustomDataGridView { Dock = DockStyle.Fill };
+			Controls.Add(_DataGridView);
+		}
+
+		public void Initialize(IShell shell)
+		{
+			_shell = shell;
+		}
+	}
+
+	/// <summary>The host's grid: its rows are CustomDataGridRows.</summary>
+	public class CustomDataGridView : DataGridView
+	{
+		public CustomDataGridView()
+		{
+			RowTemplate = new CustomDataGridRow();
+		}
+
+		public void SetColumnWidthOption(ColumnWidthOption option)
+		{
+			AutoSizeColumnsMode = option == ColumnWidthOption.FillRemainingSpace ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
+		}
+	}
+
+	public class CustomDataGridRow : DataGridViewRow
+	{
+	}
+}
