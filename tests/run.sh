@@ -4,7 +4,7 @@ set -uo pipefail
 cd "$(dirname "$0")/.."
 dotnet build GaugeManager.sln -c Release -v q -nologo || exit 1
 runner=~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe
-xvfb-run -a mono "$runner" tests/bin/Release/net48/LANNOLOR.Solutions.GaugeManager.Tests.dll -noshadow -parallel none -xml tests/results.xml
+xvfb-run -a mono "$runner" tests/bin/Release/net48/LANNOLOR.Solutions.GaugeManager.Tests.dll -noshadow -xml tests/results.xml
 python3 - <<'PY'
 import sys, xml.etree.ElementTree as ET
 try:

@@ -186,10 +186,9 @@ namespace LANNOLOR.Solutions.Generic.Tools
 				foreach (IFeature feature in layer.FeatureClass.GetAll())
 				{
 					Point p = FeatureLocation(feature);
+					e.Graphics.FillEllipse(Brushes.SteelBlue, p.X - 5, p.Y - 5, 10, 10);
 					if (layer.SymbolType == PointType.Bitmap && layer.SymbolBitmap != null)
 						e.Graphics.DrawImage(layer.SymbolBitmap, p.X - layer.SymbolBitmap.Width / 2, p.Y - layer.SymbolBitmap.Height / 2);
-					else
-						e.Graphics.FillEllipse(Brushes.SteelBlue, p.X - 5, p.Y - 5, 10, 10);
 					if (SelectedFeatures.Contains(feature))
 						e.Graphics.DrawEllipse(_selectionPen, p.X - 9, p.Y - 9, 18, 18);
 				}

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using LANNOLOR.Generic.Stat;
 using LANNOLOR.Solutions.GaugeManager.Interfaces;
 using LANNOLOR.Solutions.GISManager.Interfaces;
 using LANNOLOR.Solutions.Generic;

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
-using LANNOLOR.Generic.Stat;
 using LANNOLOR.Solutions.Generic;
 using LANNOLOR.Solutions.Generic.UI;
 using LANNOLOR.Solutions.GaugeManager.Interfaces;

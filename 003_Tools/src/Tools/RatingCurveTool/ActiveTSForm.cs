@@ -9,6 +9,7 @@ using LANNOLOR.Solutions.TimeseriesManager.Interfaces;
 using LANNOLOR.Solutions.GaugeManager.Interfaces;
 using LANNOLOR.Solutions.Generic;
 using System.Collections;
+using Message = LANNOLOR.Solutions.Generic.Message;
 
 namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
 {
@@ -483,7 +484,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             this._btnNewHobs.Anchor = ((System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Right));
             this._btnNewHobs.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this._btnNewHobs.ForeColor = System.Drawing.SystemColors.ButtonHighlight;
-            this._btnNewHobs.Image = global::LANNOLOR.Solutions.GaugeManager.Tools.Tools.FolderIcon;
+            this._btnNewHobs.Image = Tools.FolderIcon;
             this._btnNewHobs.Location = new System.Drawing.Point(363, 71);
             this._btnNewHobs.Margin = new System.Windows.Forms.Padding(4, 4, 4, 4);
             this._btnNewHobs.Name = "_btnNewHobs";
@@ -497,7 +498,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             this._btnNewQrc.Anchor = ((System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Right));
             this._btnNewQrc.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this._btnNewQrc.ForeColor = System.Drawing.SystemColors.ButtonHighlight;
-            this._btnNewQrc.Image = global::LANNOLOR.Solutions.GaugeManager.Tools.Tools.AddRating;
+            this._btnNewQrc.Image = Tools.AddRating;
             this._btnNewQrc.Location = new System.Drawing.Point(393, 151);
             this._btnNewQrc.Margin = new System.Windows.Forms.Padding(4, 4, 4, 4);
             this._btnNewQrc.Name = "_btnNewQrc";
@@ -531,7 +532,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             this._buttonBrowser.Anchor = ((System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Right));
             this._buttonBrowser.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this._buttonBrowser.ForeColor = System.Drawing.SystemColors.ButtonHighlight;
-            this._buttonBrowser.Image = global::LANNOLOR.Solutions.GaugeManager.Tools.Tools.FolderIcon;
+            this._buttonBrowser.Image = Tools.FolderIcon;
             this._buttonBrowser.Location = new System.Drawing.Point(363, 151);
             this._buttonBrowser.Margin = new System.Windows.Forms.Padding(4, 4, 4, 4);
             this._buttonBrowser.Name = "_buttonBrowser";

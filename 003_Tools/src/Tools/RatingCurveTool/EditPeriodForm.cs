@@ -24,13 +24,13 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                 m_isFixed = value;
                 if (m_isFixed)
                 {
-                    _rdbFixed.Checked = false;
-                    _rdbDefined.Checked = true;
+                    _rdbFixed.Checked = true;
+                    _rdbDefined.Checked = false;
                 }
                 else
                 {
-                    _rdbFixed.Checked = true;
-                    _rdbDefined.Checked = false;
+                    _rdbFixed.Checked = false;
+                    _rdbDefined.Checked = true;
                 }
             }
         }

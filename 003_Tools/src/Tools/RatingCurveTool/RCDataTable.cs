@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using LANNOLOR.Solutions.Generic;
 using LANNOLOR.Solutions.Generic.UI;
 using Message = LANNOLOR.Solutions.Generic.Message;
+using DialogResult = System.Windows.Forms.DialogResult;
 
 
 namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool

@@ -12,8 +12,8 @@ using LANNOLOR.Solutions.TimeseriesManager.Interfaces;
 using LANNOLOR.Solutions.GaugeManager.Interfaces;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Drawing.Drawing2D;
-using LANNOLOR.Generic.Stat;
 using LANNOLOR.Solutions.SpreadsheetManager.Interfaces;
+using Message = LANNOLOR.Solutions.Generic.Message;
 
 namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
 {

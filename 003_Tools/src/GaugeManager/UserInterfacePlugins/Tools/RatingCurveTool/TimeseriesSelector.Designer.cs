@@ -1,4 +1,3 @@
-using LANNOLOR.Solutions.Generic.UI;
 using LANNOLOR.Solutions.Generic.UI.Tools;
 
 namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool

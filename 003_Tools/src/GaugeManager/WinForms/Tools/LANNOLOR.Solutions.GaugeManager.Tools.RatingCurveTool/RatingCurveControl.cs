@@ -10,6 +10,8 @@ using LANNOLOR.Solutions.GISManager.Interfaces;
 using LANNOLOR.Solutions.TimeseriesManager.Interfaces;
 using LANNOLOR.Solutions.GaugeManager.Interfaces;
 using LANNOLOR.Solutions.SpreadsheetManager.Interfaces;
+using Message = LANNOLOR.Solutions.Generic.Message;
+using DialogResult = System.Windows.Forms.DialogResult;
 
 
 namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool

@@ -5,14 +5,13 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Linq;
 using LANNOLOR.Solutions.Generic;
-using LANNOLOR.Solutions.Generic.IO;
-using LANNOLOR.Solutions.Generic.Validation;
-using LANNOLOR.Solutions.Generic.UI;
 using LANNOLOR.Solutions.Generic.Tools;
 using LANNOLOR.Solutions.GISManager.Interfaces;
 using LANNOLOR.Solutions.GISManager.Interfaces.Enumerations;
 using LANNOLOR.Solutions.TimeseriesManager.Interfaces;
 using LANNOLOR.Solutions.GaugeManager.Interfaces;
+using DialogResult = System.Windows.Forms.DialogResult;
+using Message = LANNOLOR.Solutions.Generic.Message;
 
 
 namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
@@ -79,14 +78,14 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                 Control mapControl = _InitializeMapControl();
                 if (_ratingCurve != null)
                 {
-                    Text = Resources.Tools.EditRatingCurve_Caption;
-                    _btnCreate.Text = Resources.Tools.UpdateRatingCurve_Text;
+                    Text = Tools.EditRatingCurve_Caption;
+                    _btnCreate.Text = Tools.UpdateRatingCurve_Text;
                 }
                 _InitializeStreamGauges();
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message, Resources.Tools.Error, MessageBoxButtons.OK);
+                MessageBox.Show(ex.Message, Tools.Error, MessageBoxButtons.OK);
             }            
         }
 
@@ -151,7 +150,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             sgLayer.StyleType = StyleType.Simple;
             IPointLayerStyle pts = (IPointLayerStyle)sgLayer.LayerStyle;
             pts.SymbolType = PointType.Bitmap;
-            pts.SymbolBitmap = Resources.Tools.StationType;
+            pts.SymbolBitmap = Tools.StationType;
             _map.Layers.Clear();
             _map.Layers.Add(sgLayer);
             sgLayer.IsVisible = true;
@@ -214,6 +213,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                 if (_map.SelectedFeatures[0][_attribute] != null && !string.IsNullOrEmpty(_map.SelectedFeatures[0][_attribute].ToString()))
                 {
                     _comStreamGauge.SelectedIndexChanged -= _ComStreamGauge_SelectedIndexChanged;
+                    _streamGaugeFT = _map.SelectedFeatures[0];
                     _comStreamGauge.SelectedItem = _map.SelectedFeatures[0][_attribute].ToString();
                     _comStreamGauge.SelectedIndexChanged += _ComStreamGauge_SelectedIndexChanged;
                 }
@@ -233,7 +233,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             // Consequently the MessageBox will show only after the next click (MouseUp) on the map.
             if (_showStationWarning)
             {
-                MessageBox.Show(string.Format(Resources.Tools.InvalidStationAttribute_Waring, _attribute), Resources.Tools.Warning_Caption,
+                MessageBox.Show(string.Format(Tools.InvalidStationAttribute_Waring, _attribute), Tools.Warning_Caption,
                         MessageBoxButtons.OK); 
                 _showStationWarning = false;
             }
@@ -381,12 +381,12 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
         {
             if (_comStreamGauge.SelectedIndex == -1)
             {
-                Message.ShowWarningDialog(Resources.Tools.StreamGauge_Selection_Error, Resources.Tools.Input_Error);
+                Message.ShowWarningDialog(Tools.StreamGauge_Selection_Error, Tools.Input_Error);
                 return false;
             }
             else if (string.IsNullOrEmpty(_txtRatingName.Text) || _txtRatingName.Text.StartsWith(" "))
             {
-                Message.ShowWarningDialog(Resources.Tools.RatingCurveName_Null_Error, Resources.Tools.Input_Error);
+                Message.ShowWarningDialog(string.Format(Tools.RatingCurveName_Null_Error, _txtRatingName.Text), Tools.Input_Error);
                 return false;
             }
             else
@@ -402,14 +402,14 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                     {
                         if (existRC.Name != _ratingCurve.Name)
                         {
-                            Message.ShowWarningDialog(Resources.Tools.RatingCurveNameExist_Error, Resources.Tools.Input_Error);
+                            Message.ShowWarningDialog(string.Format(Tools.RatingCurveNameExist_Error, _txtRatingName.Text), Tools.Input_Error);
                             return false;
                         }
                         return true;
                     }
                     else
                     {
-                        Message.ShowWarningDialog(Resources.Tools.RatingCurveNameExist_Error, Resources.Tools.Input_Error);
+                        Message.ShowWarningDialog(string.Format(Tools.RatingCurveNameExist_Error, _txtRatingName.Text), Tools.Input_Error);
                         return false;
                     }
                 }
@@ -418,7 +418,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                     //Check if any of the used troughput exists. If so, stop the process
                     if (_ValidateTS(_txtRatingName.Text + " - Hraw") || _ValidateTS(_txtRatingName.Text + " - Happr") || _ValidateTS(_txtRatingName.Text + " - Qraw") || _ValidateTS(_txtRatingName.Text + " - Qappr"))
                     {
-                        Message.ShowWarningDialog(Resources.Tools.RatingCurveNameTSExist_Error, Resources.Tools.Input_Error);
+                        Message.ShowWarningDialog(Tools.RatingCurveNameTSExist_Error, Tools.Input_Error);
                         return false;
                     }
                 }

@@ -1,1 +1,0 @@
-namespace LANNOLOR.Solutions.Generic { }
