@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using System.Resources;
 using LANNOLOR.Solutions.Generic;
 using LANNOLOR.Solutions.GISManager.Interfaces;
 using LANNOLOR.Solutions.GaugeManager.Business;
@@ -142,7 +141,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tests
 		public void StartUp_WithoutGaugeSchema_ThrowsSchemaNotInDatabase()
 		{
 			var ex = Assert.Throws<DssDatabaseException>(() => _Start("schemas.txt", "gis=1.0\n"));
-			Assert.Equal(string.Format(_Text("Error_GaugeSchemaNotInDatabase"), _app.ActiveConnection), ex.Message);
+			Assert.Equal(string.Format(GaugeManager_Business.Error_GaugeSchemaNotInDatabase, _app.ActiveConnection), ex.Message);
 		}
 
 		[Fact]
@@ -171,7 +170,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tests
 		{
 			_Start();
 			var ex = Assert.Throws<ArgumentException>(() => _module.CreateNewList<IEntity>());
-			Assert.Equal(string.Format(_Text("Not_Supported_Entity_Type"), "IEntity"), ex.Message);
+			Assert.Equal(string.Format(GaugeManager_Business.Not_Supported_Entity_Type, "IEntity"), ex.Message);
 		}
 
 		#endregion
@@ -211,11 +210,6 @@ namespace LANNOLOR.Solutions.GaugeManager.Tests
 			a.FeatureId = feature.Id;
 			_module.RatingCurveFeatureAssociationList.Add(a);
 			return a;
-		}
-
-		private static string _Text(string name)
-		{
-			return new ResourceManager("LANNOLOR.Solutions.GaugeManager.Business.GaugeManager_Business", typeof(Module).Assembly).GetString(name);
 		}
 
 		private static Query _ByCurve(IRatingCurve rc)
