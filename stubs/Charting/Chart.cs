@@ -59,7 +59,9 @@ namespace System.Windows.Forms.DataVisualization.Charting
             var series = Series.Where(s => s.ChartArea == area.Name || (first && s.ChartArea == string.Empty)).ToList();
             var points = series.SelectMany(s => s.Points).Where(_IsDrawn).ToList();
             bool dates = series.Any(s => s.XValueType == ChartValueType.DateTime);
-            var plot = Rectangle.FromLTRB(bounds.Left + 75, bounds.Top + 10, bounds.Right - 35, bounds.Bottom - 40);
+            var legend = series.Where(f => f.IsVisibleInLegend && Legends.Any(l => l.Name == f.Legend || f.Legend == string.Empty)).ToList();
+            float legendWidth = legend.Count == 0 ? 0 : legend.Max(f => g.MeasureString(f.Name, Font).Width) + 20;
+            var plot = Rectangle.FromLTRB(bounds.Left + 75, bounds.Top + 10, bounds.Right - 35 - (int)legendWidth, bounds.Bottom - 40);
             if (plot.Width < 10 || plot.Height < 10)
             {
                 return;
@@ -102,10 +104,9 @@ namespace System.Windows.Forms.DataVisualization.Charting
             var clip = g.Clip;
             g.SetClip(plot);
             g.SmoothingMode = SmoothingMode.AntiAlias;
-            float legendY = plot.Top + 4;
             foreach (var s in series)
             {
-                var color = s.Color.IsEmpty ? _palette[Series.IndexOf(s) % _palette.Length] : s.Color;
+                var color = _ColorOf(s);
                 using (var pen = new Pen(color, Math.Max(1, s.BorderWidth)))
                 using (var fill = new SolidBrush(s.MarkerColor.IsEmpty ? color : s.MarkerColor))
                 using (var border = new Pen(s.MarkerBorderColor.IsEmpty ? color : s.MarkerBorderColor))
@@ -145,16 +146,24 @@ namespace System.Windows.Forms.DataVisualization.Charting
                             }
                         }
                     }
-                    if (s.IsVisibleInLegend && Legends.Any(l => l.Name == s.Legend || s.Legend == string.Empty))
-                    {
-                        float width = g.MeasureString(s.Name, Font).Width;
-                        g.FillRectangle(pen.Brush, plot.Right - width - 20, legendY + 3, 10, 10);
-                        g.DrawString(s.Name, Font, Brushes.Black, plot.Right - width - 6, legendY);
-                        legendY += Font.Height + 2;
-                    }
                 }
             }
             g.Clip = clip;
+            float legendY = plot.Top;
+            foreach (var s in legend)
+            {
+                using (var brush = new SolidBrush(_ColorOf(s)))
+                {
+                    g.FillRectangle(brush, plot.Right + 25, legendY + 3, 10, 10);
+                }
+                g.DrawString(s.Name, Font, Brushes.Black, plot.Right + 38, legendY);
+                legendY += Font.Height + 2;
+            }
+        }
+
+        private Color _ColorOf(Series series)
+        {
+            return series.Color.IsEmpty ? _palette[Series.IndexOf(series) % _palette.Length] : series.Color;
         }
 
         private static bool _IsDrawn(DataPoint point)

@@ -110,11 +110,11 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
     public enum DateTimeIntervalType { Auto, Seconds }
 
-    public enum Docking { Top, Right, Bottom, Left }
+    public enum Docking { Right }
 
     [Flags]
-    public enum AreaAlignmentStyles { None = 0, Position = 1, PlotPosition = 2, AxesView = 4, Cursor = 8, All = 15 }
+    public enum AreaAlignmentStyles { PlotPosition = 2, AxesView = 4, Cursor = 8, All = 15 }
 
     [Flags]
-    public enum AreaAlignmentOrientations { None = 0, Vertical = 1, Horizontal = 2 }
+    public enum AreaAlignmentOrientations { Vertical = 1 }
 }
