@@ -134,6 +134,15 @@ namespace LANNOLOR.Solutions.GaugeManager.Tests
             TestHost.Later(f, () => _Invoke(link, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(link.Links[0])));
         }
 
+        /// <summary>Types a text into a cell as the user does: begin edit, text, end edit.</summary>
+        private static void _Type(DataGridView grid, int column, int row, string text)
+        {
+            grid.CurrentCell = grid[column, row];
+            grid.BeginEdit(true);
+            grid.EditingControl.Text = text;
+            grid.EndEdit();
+        }
+
         private static object[] _Column(DataGridView grid, int column)
         {
             return grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[column].Value).ToArray();
@@ -256,9 +265,9 @@ namespace LANNOLOR.Solutions.GaugeManager.Tests
                 View v = _Open();
                 _NewCurve(v, "RC1", "G1");
                 DataGridView grid = v.Grid;
-                grid[0, 0].Value = _d2020;
-                grid[1, 0].Value = 1.5;
-                grid[3, 0].Value = 10.0;
+                _Type(grid, 0, 0, "2020-03-01");
+                _Type(grid, 1, 0, "1.5");
+                _Type(grid, 3, 0, "10");
                 Assert.Equal(1.5, grid[2, 0].Value);
                 Assert.Equal(10.0, grid[4, 0].Value);
                 Assert.Equal(1.5, v.Get<IDataSeries>("_hApprovedDS").GetAll().Single().YValue);
@@ -268,6 +277,10 @@ namespace LANNOLOR.Solutions.GaugeManager.Tests
 
                 RCDataTable table = v.Get<RCDataTable>("_tcDT");
                 grid.Rows[0].Selected = true;
+                Rectangle header = grid.GetRowDisplayRectangle(0, false);
+                _Invoke(grid, "OnMouseClick", new MouseEventArgs(MouseButtons.Right, 1, grid.RowHeadersWidth / 2, header.Top + header.Height / 2, 0));
+                Assert.True(grid.ContextMenuStrip.Visible && grid.ContextMenuStrip.Items["toolStripMenuItemAddValueAbove"].Enabled);
+                grid.ContextMenuStrip.Close();
                 TestHost.Click(table, "_toolStripMenuItemAddValueAbove");
                 grid.ClearSelection();
                 grid.Rows[1].Selected = true;
@@ -278,9 +291,11 @@ namespace LANNOLOR.Solutions.GaugeManager.Tests
                 Assert.Empty(v.Get<IDataSeries>("_hRawDS").GetAll());
                 Assert.Empty(v.Get<Series>("_qrawSeries").Points);
 
-                grid[0, 0].Value = _d2021;
-                grid[1, 0].Value = 2.0;
-                grid[3, 0].Value = 12.0;
+                _Type(grid, 0, 0, "2021-03-01");
+                _Type(grid, 1, 0, "2");
+                _Type(grid, 3, 0, "12");
+                Assert.Equal(2.0, v.Get<IDataSeries>("_hRawDS").GetAll().Single().YValue);
+                Assert.Equal(_d2021.ToOADate(), v.Get<Series>("_qrawSeries").Points.Single().XValue);
                 v.Click("_btnSave");
                 IRatingCurve rc = v.Curve("RC1");
                 Assert.Equal(12.0, v.Series(rc.QApprovedTimeSeriesId).GetAll().Single().YValue);
@@ -478,6 +493,12 @@ namespace LANNOLOR.Solutions.GaugeManager.Tests
                 Assert.True(v.Ctrl.IsTSDeleted);
                 Assert.DoesNotContain(v.Ctrl, v.Shell.DataViewControls);
                 Assert.True(v.Ctrl.IsDisposed);
+
+                TestHost.On<ESErrorForm>(f => TestHost.Press(f, "OK"));
+                RatingCurveControl broken = new RatingCurveTool { StreamGauge = "Gauges", Attribute = "Name", SelectedRatingCurve = rc2 }.Run(v.Shell);
+                Assert.Equal(0, TestHost.Pending);
+                Assert.True(broken.IsTSDeleted);
+                Assert.Empty(v.Shell.DataViewControls);
             });
         }
     }

@@ -138,21 +138,33 @@ namespace LANNOLOR.Solutions.GaugeManager.Tests
 				_Calculate(view, f => { _Add(f, 0, "1", "0.2"); _Add(f, 1, "1.5", "0.2"); _Add(f, 1, "4", "0.2"); });
 				Chart chart = TestHost.Get<Chart>(view, "_hqScatterAdvancedChart");
 
-				TestHost.Click(view, "_itemRating");
-				List<Series> lines = chart.Series.Where(s => s.ChartType == SeriesChartType.Line).ToList();
-				Assert.Equal(new[] { new DateTime(2021, 1, 1).ToShortDateString(), new DateTime(2022, 1, 1).ToShortDateString() }, lines.Select(s => s.Name));
-				foreach (Series line in lines)
-				{
-					List<DataPoint> points = line.Points.Where(p => !double.IsNaN(p.YValues[0])).ToList();
-					Assert.NotEmpty(points);
-					Assert.All(points, p => Assert.InRange(Math.Abs(_Q(p.XValue) - p.YValues[0]), 0, 1e-3));
-				}
-
 				TestHost.Click(view, "_itemQ");
 				Series diff = TestHost.Get<Series>(view, "_qDifferenceSeries");
 				Assert.Contains(diff, chart.Series);
 				Assert.Equal(Enumerable.Range(0, 60).Select(i => _T(i).ToOADate()), diff.Points.Select(p => p.XValue));
 				Assert.All(diff.Points, p => Assert.InRange(p.YValues[0], 0, 1e-6));
+
+				// 2022: below level 1.5 its first segment, from 1.5 on (and above 4) its second, as Apply takes them
+				string k0 = new DateTime(2021, 1, 1).ToShortDateString(), k1 = new DateTime(2022, 1, 1).ToShortDateString();
+				List<IRatingCurveSegment> segments = TestHost.Get<Dictionary<string, List<IRatingCurveSegment>>>(view, "_rcDic")[k1];
+				segments[0].CValue = 3; segments[0].nValue = 1.8; segments[0].H0Value = 0.1;
+				segments[1].CValue = 4; segments[1].nValue = 1.5; segments[1].H0Value = 0.3;
+				var expected = new Dictionary<string, Func<double, double>>
+				{
+					{ k0, _Q },
+					{ k1, h => h < 1.5 ? 3 * Math.Pow(h - 0.1, 1.8) : 4 * Math.Pow(h - 0.3, 1.5) }
+				};
+
+				TestHost.Click(view, "_itemRating");
+				List<Series> lines = chart.Series.Where(s => s.ChartType == SeriesChartType.Line).ToList();
+				Assert.Equal(new[] { k0, k1 }, lines.Select(s => s.Name));
+				foreach (Series line in lines)
+				{
+					List<DataPoint> points = line.Points.Where(p => !double.IsNaN(p.YValues[0])).ToList();
+					Assert.Contains(points, p => p.XValue < 1);
+					Assert.Contains(points, p => p.XValue > 1.5);
+					Assert.All(points, p => Assert.InRange(Math.Abs(expected[line.Name](p.XValue) - p.YValues[0]), 0, 1e-3));
+				}
 			});
 		}
 

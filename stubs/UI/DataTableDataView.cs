@@ -34,6 +34,23 @@ namespace LANNOLOR.Solutions.Generic.UI
 			RowTemplate = new CustomDataGridRow();
 		}
 
+		/// <summary>As in .NET, the cells of a column take its ValueType (Mono's only take their CellTemplate's).</summary>
+		protected override void OnColumnAdded(DataGridViewColumnEventArgs e)
+		{
+			if (e.Column.CellTemplate != null)
+				e.Column.CellTemplate.ValueType = e.Column.ValueType;
+			base.OnColumnAdded(e);
+		}
+
+		/// <summary>As in .NET, a click on a row header raises RowHeaderMouseClick (Mono's grid never raises it).</summary>
+		protected override void OnMouseClick(MouseEventArgs e)
+		{
+			base.OnMouseClick(e);
+			HitTestInfo hit = HitTest(e.X, e.Y);
+			if (hit.Type == DataGridViewHitTestType.RowHeader)
+				OnRowHeaderMouseClick(new DataGridViewCellMouseEventArgs(-1, hit.RowIndex, e.X, e.Y, e));
+		}
+
 		public void SetColumnWidthOption(ColumnWidthOption option)
 		{
 			AutoSizeColumnsMode = option == ColumnWidthOption.FillRemainingSpace ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;

@@ -64,37 +64,19 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
 					_hqScatterAdvancedChart.Series.Add(series);
 					_dicRatingTS.Add(series.Name, series);
 
-					// level ranges of the segments
-					Dictionary<int, double?[]> levels = new Dictionary<int, double?[]>();
-					for (int i = 0; i < _rcDic[key].Count; i++)
-					{
-						if (i + 1 == _rcDic[key].Count)
-						{
-							levels.Add(i, new double?[] { _rcDic[key][i].Level, double.MaxValue });
-						}
-						else
-						{
-							levels.Add(i, new double?[] { _rcDic[key][i].Level, _rcDic[key][i + 1].Level });
-						}
-					}
-
 					double interval = xMax / 10;
 					double level = 0;
 					while (level <= xMax)
 					{
-						for (int i = 0; i < levels.Count; i++)
+						// the segment _CalculateQ takes: the first whose level is above H, the last one also above its level
+						IRatingCurveSegment segment = _rcDic[key].FirstOrDefault(f => level < f.Level) ?? _rcDic[key].LastOrDefault();
+						if (segment != null)
 						{
-							double?[] range = levels[i];
-							if (range[0] <= level && level <= range[1])
+							double? discharge = RCCalculate.QCalculate(level, segment.CValue, segment.nValue, segment.H0Value);
+							if (discharge != null)
 							{
-								IRatingCurveSegment segment = _rcDic[key][i];
-								double? discharge = RCCalculate.QCalculate(level, segment.CValue, segment.nValue, segment.H0Value);
-								if (discharge != null)
-								{
-									discharge = double.Parse(Convert.ToDouble(discharge).ToString("f4"));
-									series.Points.AddXY(level, discharge);
-									break;
-								}
+								discharge = double.Parse(Convert.ToDouble(discharge).ToString("f4"));
+								series.Points.AddXY(level, discharge);
 							}
 						}
 						level += interval;
