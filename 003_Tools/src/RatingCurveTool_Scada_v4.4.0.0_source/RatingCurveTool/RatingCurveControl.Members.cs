@@ -66,18 +66,15 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
 
 					double interval = xMax / 10;
 					double level = 0;
+					DateTime start = DateTime.Parse(key);
 					while (level <= xMax)
 					{
-						// the segment _CalculateQ takes: the first whose level is above H, the last one also above its level
-						IRatingCurveSegment segment = _rcDic[key].FirstOrDefault(f => level < f.Level) ?? _rcDic[key].LastOrDefault();
-						if (segment != null)
+						// the Q that Apply gives: the segment of this period that holds this H
+						double? discharge = _CalculateQ(start, level);
+						if (discharge != null)
 						{
-							double? discharge = RCCalculate.QCalculate(level, segment.CValue, segment.nValue, segment.H0Value);
-							if (discharge != null)
-							{
-								discharge = double.Parse(Convert.ToDouble(discharge).ToString("f4"));
-								series.Points.AddXY(level, discharge);
-							}
+							discharge = double.Parse(Convert.ToDouble(discharge).ToString("f4"));
+							series.Points.AddXY(level, discharge);
 						}
 						level += interval;
 					}
