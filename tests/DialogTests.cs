@@ -51,7 +51,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tests
                 "featureclasses/Wells.csv", "X,Y,Code,Depth\n1,2,W1,5\n",
                 "spreadsheets/Good.csv", "Time,H,Q\n2018-03-01 00:00:00,1.0,3.5\n2019-03-01 00:00:00,1.5,7.6\n2020-03-01 00:00:00,2.0,12.8\n2021-03-01 00:00:00,2.5,19.1\n",
                 "spreadsheets/Empty.csv", "Time,H,Q\n2020-01-01 00:00:00,1,2\n2020-01-02 00:00:00,,3\n",
-                "spreadsheets/BadNum.csv", "Time,H,Q\n2020-01-01 00:00:00,1,abc\n",
+                "spreadsheets/BadNum.csv", "Time,H,Q\n2020-01-01 00:00:00,1,2\n2020-01-02 00:00:00,1,abc\n",
                 "spreadsheets/TwoCols.csv", "Time,H\n2020-01-01 00:00:00,1\n",
                 "spreadsheets/DayFirst.csv", "Time,H,Q\n31/01/2020,1.2,4\n29/02/2020,1.4,6\n",
                 "timeseries/obs/H1.csv", "2020-01-01 00:00:00,1.1\n2020-01-02 00:00:00,1.2\n",
@@ -274,6 +274,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tests
                 Assert.Equal(10.0, v.Get<Series>("_qrawSeries").Points.Single().YValues[0]);
                 DataPoint scatter = v.Get<Series>("_rawScatterSeries").Points.Single();
                 Assert.Equal(new[] { 1.5, 10.0 }, new[] { scatter.XValue, scatter.YValues[0] });
+                _Type(grid, 2, 0, "1.6");
 
                 RCDataTable table = v.Get<RCDataTable>("_tcDT");
                 grid.Rows[0].Selected = true;
@@ -290,21 +291,35 @@ namespace LANNOLOR.Solutions.GaugeManager.Tests
                 Assert.Equal(2, grid.Rows.Count);
                 Assert.Empty(v.Get<IDataSeries>("_hRawDS").GetAll());
                 Assert.Empty(v.Get<Series>("_qrawSeries").Points);
+                Assert.Empty(v.Get<Series>("_approvedScatterSeries").Points);
 
                 _Type(grid, 0, 0, "2021-03-01");
                 _Type(grid, 1, 0, "2");
                 _Type(grid, 3, 0, "12");
                 Assert.Equal(2.0, v.Get<IDataSeries>("_hRawDS").GetAll().Single().YValue);
                 Assert.Equal(_d2021.ToOADate(), v.Get<Series>("_qrawSeries").Points.Single().XValue);
+                var moved = new DateTime(2021, 4, 1);
+                _Type(grid, 0, 0, "2021-04-01");
+                foreach (string ds in new[] { "_hRawDS", "_hApprovedDS", "_qRawDS", "_qApprovedDS" })
+                    Assert.Equal(moved, v.Get<IDataSeries>(ds).GetAll().Single().XValue);
                 v.Click("_btnSave");
                 IRatingCurve rc = v.Curve("RC1");
                 Assert.Equal(12.0, v.Series(rc.QApprovedTimeSeriesId).GetAll().Single().YValue);
-                Assert.Equal(_d2021, v.Series(rc.HRawTimeSeriesId).GetAll().Single().XValue);
+                Assert.Equal(moved, v.Series(rc.HRawTimeSeriesId).GetAll().Single().XValue);
 
                 v.Click("toolStripButton1");
                 Assert.Equal(0, grid.Rows.Count);
                 Assert.Empty(v.Get<IDataSeries>("_qApprovedDS").GetAll());
                 Assert.Empty(v.Get<Series>("_hrawSeries").Points);
+
+                // the Delete key on two selected rows: one notice for each row
+                table.AddRow();
+                table.AddRow();
+                int removed = 0;
+                table.RowRemoved += r => removed++;
+                grid.Rows[0].Selected = grid.Rows[1].Selected = true;
+                _Invoke(grid, "ProcessDataGridViewKey", new KeyEventArgs(Keys.Delete));
+                Assert.Equal(new[] { 2, 0 }, new[] { removed, grid.Rows.Count });
             });
         }
 
@@ -321,12 +336,17 @@ namespace LANNOLOR.Solutions.GaugeManager.Tests
                 Assert.Equal(new object[] { 3.5, 7.6, 12.8, 19.1 }, _Column(v.Grid, 3));
                 Assert.Equal(4, v.Get<IDataSeries>("_qApprovedDS").GetAll().Count);
 
-                foreach (var bad in new[] { Tuple.Create("Empty", "B3"), Tuple.Create("BadNum", "C2"), Tuple.Create("TwoCols", "three columns") })
+                foreach (var bad in new[] { Tuple.Create("Empty", "B3"), Tuple.Create("BadNum", "C3"), Tuple.Create("TwoCols", "three columns") })
                 {
                     _Import(v, bad.Item1);
                     Assert.Contains(bad.Item2, TestHost.Seen.Last());
                     Assert.Equal(4, v.Grid.Rows.Count);
                 }
+                // the format error closed without OK: the import goes on and leaves out the bad row
+                _ImportDialogs("BadNum");
+                TestHost.On<DataFormatErrorForm>(f => TestHost.Later(f, () => f.DialogResult = System.Windows.Forms.DialogResult.Cancel));
+                v.Click("_tsmImportFromSP");
+                Assert.Equal(new object[] { new DateTime(2020, 1, 1) }, _Column(v.Grid, 0));
 
                 _ImportDialogs("DayFirst");
                 TestHost.On<DateFormatForm>(f => { TestHost.Get<TextBox>(f, "_txtFormat").Text = "dd/MM/yyyy"; TestHost.Press(f, "OK"); });
@@ -394,6 +414,13 @@ namespace LANNOLOR.Solutions.GaugeManager.Tests
                 Assert.Equal(new[] { _d2018, added, _d2020, _d2021 }, v.Get<List<DateTime>>("_periods"));
                 Assert.Equal(3, v.Get<ListBox>("_lstPeriods").Items.Count);
                 Assert.Equal(new[] { _d2020 }, v.Get<List<Series>>("_scatterAdvancedSeriesRaw")[1].Points.Select(p => (DateTime)p.Tag));
+
+                // a form opened on fixed periods shows the period chosen before
+                object shown = null;
+                TestHost.On<EditPeriodForm>(f => { shown = TestHost.Get<ComboBox>(f, "_cbxPeriod").SelectedItem; TestHost.Press(f, "OK"); });
+                var again = new EditPeriodForm(_d2018, _d2021) { IsFixed = true, StartTime = _d2018, Period = 2 };
+                Assert.Equal(System.Windows.Forms.DialogResult.OK, again.ShowDialog());
+                Assert.Equal(new object[] { "2", 2 }, new[] { shown, again.Period });
             });
         }
 
@@ -427,6 +454,12 @@ namespace LANNOLOR.Solutions.GaugeManager.Tests
                 v.Click("_itemRawScatter");
                 Assert.DoesNotContain(rawScatter, scatter.Series);
                 Assert.DoesNotContain(v.Get<List<Series>>("_scatterAdvancedSeriesRaw")[0], v.Get<Chart>("_hqScatterAdvancedChart").Series);
+                // periods recoloured while the raw scatter is hidden, then shown again
+                TestHost.On<EditPeriodForm>(f => TestHost.Press(f, "OK"));
+                v.Click("_toolStripButtonEditPeriod");
+                v.Click("_itemRawScatter");
+                Assert.Contains(rawScatter, scatter.Series);
+                Assert.Contains(v.Get<List<Series>>("_scatterAdvancedSeriesRaw")[0], v.Get<Chart>("_hqScatterAdvancedChart").Series);
             });
         }
 

@@ -60,7 +60,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tests
 			TestHost.RunSta(() =>
 			{
 				var (app, shell) = _Host();
-				_AddCurve(app, "RC A", _gauges, 0, 0.5);
+				IRatingCurve rcA = _AddCurve(app, "RC A", _gauges, 0, 0.5);
 				_AddCurve(app, "RC B", _gauges, 1, 1.0);
 				RCControl view = _Tool("Name").Run(shell);
 
@@ -91,6 +91,16 @@ namespace LANNOLOR.Solutions.GaugeManager.Tests
 				Assert.Equal(d.y[2], qh.Series["Q/H(raw)"].Points.Select(p => p.YValues[0]));
 				Assert.Equal(d.y[1], qh.Series["Q/H(approved)"].Points.Select(p => p.XValue));
 				Assert.Equal(d.y[3], qh.Series["Q/H(approved)"].Points.Select(p => p.YValues[0]));
+
+				// an H raw value missing where Q raw has one: no point for that date
+				var ts = (ITimeSeriesModule)app.Modules.Get(typeof(ITimeSeriesModule));
+				IDataSeries hRaw = ts.TimeSeriesList.Fetch(rcA.HRawTimeSeriesId);
+				IList<IDataSeriesValuePair> pairs = hRaw.GetAll();
+				pairs[2].YValue = null;
+				hRaw.SetData(pairs);
+				ts.TimeSeriesList.Update(hRaw);
+				TestHost.Get<ToolStripComboBox>(view, "_toolStripComboBoxRC").SelectedItem = "RC A";
+				Assert.Equal(_Data(0.5).y[0].Where((h, i) => i != 2), TestHost.Get<Chart>(view, "_hqScatterChart").Series["Q/H(raw)"].Points.Select(p => p.XValue));
 			});
 		}
 

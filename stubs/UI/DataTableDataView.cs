@@ -51,6 +51,15 @@ namespace LANNOLOR.Solutions.Generic.UI
 				OnRowHeaderMouseClick(new DataGridViewCellMouseEventArgs(-1, hit.RowIndex, e.X, e.Y, e));
 		}
 
+		/// <summary>As in .NET, the Delete key raises UserDeletingRow for each selected row (Mono's deletes them without it).</summary>
+		protected override bool ProcessDataGridViewKey(KeyEventArgs e)
+		{
+			if (e.KeyCode == Keys.Delete && AllowUserToDeleteRows && !IsCurrentCellInEditMode)
+				foreach (DataGridViewRow row in SelectedRows)
+					OnUserDeletingRow(new DataGridViewRowCancelEventArgs(row));
+			return base.ProcessDataGridViewKey(e);
+		}
+
 		public void SetColumnWidthOption(ColumnWidthOption option)
 		{
 			AutoSizeColumnsMode = option == ColumnWidthOption.FillRemainingSpace ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;

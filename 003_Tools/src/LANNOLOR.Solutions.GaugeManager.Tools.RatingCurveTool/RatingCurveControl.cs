@@ -303,7 +303,10 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                 this._hqScatterChart.Series.Add(_rawScatterSeries);
                 foreach (Series series in this._scatterAdvancedSeriesRaw)
                 {
-                    this._hqScatterAdvancedChart.Series.Add(series);
+                    if (!this._hqScatterAdvancedChart.Series.Contains(series))
+                    {
+                        this._hqScatterAdvancedChart.Series.Add(series);
+                    }
                 }
                 if (this._itemHideLegend.Checked)
                 {

@@ -58,6 +58,10 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                 series.Points.Clear();
                 for (int i = 0; i < dataCount; i++)
                 {
+                    if (pointTags[i] == DateTime.MinValue)
+                    {
+                        continue;
+                    }
                     DataPoint p = new DataPoint();
                     p.XValue = xValues[i];
                     p.YValues = new double[] { yValues[i] };
@@ -171,14 +175,14 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                     if (i != period.Count - 1)
                     {                        
                         domainName = period[i].ToShortDateString() + "-" + period[i + 1].ToShortDateString();
-                        rawPoints = _hqScatterChart.Series[_hqRaw].Points.Where(p => ((DateTime)p.Tag > period[i] && (DateTime)p.Tag <= period[i + 1])).ToList();
-                        appPoints = _hqScatterChart.Series[_hqApproved].Points.Where(p => ((DateTime)p.Tag > period[i] && (DateTime)p.Tag <= period[i + 1])).ToList();
+                        rawPoints = _rawScatterSeries.Points.Where(p => ((DateTime)p.Tag > period[i] && (DateTime)p.Tag <= period[i + 1])).ToList();
+                        appPoints = _approvedScatterSeries.Points.Where(p => ((DateTime)p.Tag > period[i] && (DateTime)p.Tag <= period[i + 1])).ToList();
                     }
                     else
                     {
                         domainName = period[i].ToShortDateString() + "-" + maxTime.ToShortDateString();                       
-                        rawPoints = _hqScatterChart.Series[_hqRaw].Points.Where(p => ((DateTime)p.Tag > period[i])).ToList();
-                        appPoints = _hqScatterChart.Series[_hqApproved].Points.Where(p => ((DateTime)p.Tag > period[i])).ToList();
+                        rawPoints = _rawScatterSeries.Points.Where(p => ((DateTime)p.Tag > period[i])).ToList();
+                        appPoints = _approvedScatterSeries.Points.Where(p => ((DateTime)p.Tag > period[i])).ToList();
                     }
 
                     String seriesRawName = domainName + _hqRaw;
@@ -400,7 +404,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             for (int i = 0; i < hPairs.Count; i++)
             {
                 IDataSeriesValuePair pair = qPairs.FirstOrDefault(f=>Math.Abs((f.XValue-hPairs[i].XValue).TotalSeconds)<=10);
-                if (pair != null && pair.YValue!=null)
+                if (pair != null && pair.YValue!=null && hPairs[i].YValue != null && !Double.IsNaN((Double)hPairs[i].YValue))
                 {
                     DataPoint point = new DataPoint();
 					if (hPairs[i].YValue != null && !Double.IsNaN((Double)hPairs[i].YValue))

@@ -177,7 +177,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                 _rdbFixed.Checked = true;
                 if (m_period != 0)
                 {
-                    _cbxPeriod.SelectedText = m_period.ToString();
+                    _cbxPeriod.SelectedItem = m_period.ToString();
                     _dtpStartTime.Value = m_startTime;
                 }
             }

@@ -200,6 +200,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                                 catch (Exception ex)
                                 {
                                     Message.ShowWarningDialog(ex.Message, "Error");
+                                    continue;
                                 }
 
                                 _DataGridView.Rows.Add();
@@ -400,10 +401,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             {
                 if (_DataGridView.SelectedRows.Count > 0)
                 {
-                    foreach (CustomDataGridRow row in _DataGridView.SelectedRows)
-                    {
-                        RowRemoved(row);
-                    }
+                    RowRemoved(e.Row);
                 }
             }
 

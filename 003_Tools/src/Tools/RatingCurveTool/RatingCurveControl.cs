@@ -311,7 +311,6 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                                     {                                                                      
                                         _SetSeries(_hqChart, dataGridView.Columns[i].Name, dataGridView[0, e.RowIndex].Value, dataGridView[i, e.RowIndex].Value, date, e.RowIndex);
                                         _SetDS(dataGridView.Columns[i].Name, (DateTime)dataGridView[0, e.RowIndex].Value, dataGridView[i, e.RowIndex].Value, e.RowIndex);
-                                        _oldtime = string.Empty;
                                     }
                                     else
                                     {
@@ -320,6 +319,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                                     }
                                     
                                 }
+                                _oldtime = string.Empty;
                             }
                         }
 
@@ -427,10 +427,10 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                 if (row.Cells["Date"].Value != null && (DateTime)row.Cells["Date"].Value != null)
                 {
                     var date = (DateTime)row.Cells["Date"].Value;
-                    double x = Convert.ToDouble(row.Cells[_hRaw].Value);
-                    double y = Convert.ToDouble(row.Cells[_qRaw].Value);
                     for (int i = 1; i < row.Cells.Count; i++)
                     {
+                        double x = Convert.ToDouble(row.Cells[i == 2 || i == 4 ? _hApproved : _hRaw].Value);
+                        double y = Convert.ToDouble(row.Cells[i == 2 || i == 4 ? _qApproved : _qRaw].Value);
                         if (_hqChart != null)
                         {
                             _DeleteSeriesPoint(_hqChart, dataGridView.Columns[i].Name, date);

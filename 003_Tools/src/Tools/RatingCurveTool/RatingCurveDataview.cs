@@ -150,6 +150,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
 
                     _strPeriods.Clear();
                     _lstPeriods.Items.Clear();
+                    _ResetPeriods();
                     if (_periods.Count > 0)
                     {
                         // show periods
@@ -323,7 +324,10 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                 _hqScatterChart.Series.Add(_rawScatterSeries);
                 foreach (Series rawScatterSeries in _scatterAdvancedSeriesRaw)
                 {
-                    _hqScatterAdvancedChart.Series.Add(rawScatterSeries);
+                    if (!_hqScatterAdvancedChart.Series.Contains(rawScatterSeries))
+                    {
+                        _hqScatterAdvancedChart.Series.Add(rawScatterSeries);
+                    }
                 }
             }
                        
@@ -1430,7 +1434,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
 
             if (_segmentsCurrent != null && _segmentsCurrent.Count > 0)
             {
-                if (!_CheckClearSegments(true)) return;
+                if (!_CheckClearSegments(true)) e.Cancel = true;
             }
         }
 
@@ -1761,7 +1765,10 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                 series.Points.Clear();
                 for (int i = 0; i < count; i++)
                 {
-                    
+                    if (tags[i] == DateTime.MinValue)
+                    {
+                        continue;
+                    }
 
                     DataPoint point = new DataPoint();
                     point.XValue = xValues[i];
@@ -1849,6 +1856,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             // clear series
             _hqScatterAdvancedChart.Series.Clear();
             _scatterAdvancedSeriesRaw.Clear();
+            _scatterAdvancedSeriesApp.Clear();
             // create series
             for (int i = 0; i < period.Count - 1; i++)
             {
@@ -1859,14 +1867,14 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                 if (i != period.Count-1)
                 {
                     name = period[i].ToShortDateString() + "-" + period[i + 1].ToShortDateString();
-                    raw = _hqScatterChart.Series[_hqRaw].Points.Where(f => period[i] <= (DateTime)f.Tag && (DateTime)f.Tag < period[i + 1]).ToList();
-                    app = _hqScatterChart.Series[_hqApproved].Points.Where(f => period[i] <= (DateTime)f.Tag && (DateTime)f.Tag < period[i + 1]).ToList();
+                    raw = _rawScatterSeries.Points.Where(f => period[i] <= (DateTime)f.Tag && (DateTime)f.Tag < period[i + 1]).ToList();
+                    app = _approvedScatterSeries.Points.Where(f => period[i] <= (DateTime)f.Tag && (DateTime)f.Tag < period[i + 1]).ToList();
                 }
                 else
                 {
                      name = period[i].ToShortDateString() + "-" + maxTime.ToShortDateString();
-                    raw = _hqScatterChart.Series[_hqRaw].Points.Where(f => period[i] <= (DateTime)f.Tag && (DateTime)f.Tag < maxTime).ToList();
-                    app = _hqScatterChart.Series[_hqApproved].Points.Where(f => period[i] <= (DateTime)f.Tag && (DateTime)f.Tag < maxTime).ToList();
+                    raw = _rawScatterSeries.Points.Where(f => period[i] <= (DateTime)f.Tag && (DateTime)f.Tag < maxTime).ToList();
+                    app = _approvedScatterSeries.Points.Where(f => period[i] <= (DateTime)f.Tag && (DateTime)f.Tag < maxTime).ToList();
 
                 }
 
@@ -2131,8 +2139,8 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                 if (qValuePair != null && qValuePair.YValue!=null && hValuePair.YValue != null)
                 {
                     DataPoint point = new DataPoint();
-                    point.XValue = (double)hValuePair.YValue.Value;
-                    point.YValues = new double[] { (double)qValuePair.YValue.Value };
+                    point.XValue = (double)qValuePair.YValue.Value;
+                    point.YValues = new double[] { (double)hValuePair.YValue.Value };
                     point.Tag = (DateTime)hValuePair.XValue;
                     series.Points.Add(point);
                 }
@@ -2215,10 +2223,10 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                         }
                     }
 
-                    double interval = xMax / 10;
+                    double interval = yMax / 10;
                     double level = 0;
                     level = double.Parse(level.ToString("f4"));
-                    while (level <= xMax)
+                    while (level <= yMax)
                     {
                         for (int i = 0; i < levels.Count; i++)
                         {
@@ -2231,7 +2239,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                                 {
                                     double temp = Convert.ToDouble(discharge);
                                     discharge = double.Parse(temp.ToString("f4"));
-                                    series.Points.AddXY(level, discharge);
+                                    series.Points.AddXY(discharge, level);
                                     break;
                                 }
                             }
@@ -2264,6 +2272,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
         {
             if (_dicRCRelations != null && _dicRCRelations.Count > 0)
             {
+                series.Points.Clear();
                 series.ChartArea = _qdChartAreaName;
                 series.Legend = _qdChartAreaName;
                 series.MarkerStyle = MarkerStyle.Circle;
