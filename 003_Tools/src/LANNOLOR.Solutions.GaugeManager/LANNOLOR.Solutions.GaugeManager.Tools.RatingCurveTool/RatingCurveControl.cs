@@ -407,10 +407,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                 if (pair != null && pair.YValue!=null && hPairs[i].YValue != null && !Double.IsNaN((Double)hPairs[i].YValue))
                 {
                     DataPoint point = new DataPoint();
-					if (hPairs[i].YValue != null && !Double.IsNaN((Double)hPairs[i].YValue))
-					{
-                        point.XValue = (double) hPairs[i].YValue;
-					}
+                    point.XValue = (double) hPairs[i].YValue;
                     point.YValues = new double[]{(double) pair.YValue};
                     point.Tag = hPairs[i].XValue;
                     series.Points.Add(point);
