@@ -123,18 +123,18 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
 
         private bool _ValidatePeriod(DateTime dt)
         {
-            bool flag = true;
+            bool isValid = true;
             if (m_isFixed)
             {
                 if (RCCalculate.CompareTimesByYearMonthDay(dt, m_minTime) < 0 || RCCalculate.CompareTimesByYearMonthDay(dt, m_maxTime) > 0)
                 {
-                    flag = false;
+                    isValid = false;
                     MessageBox.Show(string.Format(
                         "The start time should between {0} and {1}", m_minTime.ToShortDateString(),
                         m_maxTime.ToShortDateString()));
                 }
             }
-            return flag;
+            return isValid;
         }
 
         private void _BtnOK_Click(object sender, EventArgs e)
@@ -148,12 +148,12 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
 
         private bool _Validate()
         {
-            bool flag = true;
+            bool isValid = true;
             if (_rdbFixed.Checked)
             {
                 if (m_period == 0)
                 {
-                    flag = false;
+                    isValid = false;
                     MessageBox.Show("Please select a period");
                 }
             }
@@ -166,7 +166,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                 }
             }
 
-            return flag;
+            return isValid;
         }
 
         private void _EditPeriodForm_Load(object sender, EventArgs e)

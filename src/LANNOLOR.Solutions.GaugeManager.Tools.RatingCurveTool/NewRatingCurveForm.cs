@@ -75,7 +75,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
         {
             try
 			{
-                Control mapControl = _InitializeMapControl();
+                _InitializeMapControl();
                 if (_ratingCurve != null)
                 {
                     Text = Tools.EditRatingCurve_Caption;
@@ -115,8 +115,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             }
             else
             {
-                Exception ex = new Exception("GIS manager has not been loaded.");
-                throw ex;
+                throw new Exception("GIS manager has not been loaded.");
             }
             _SetStreamGaugeLayer();
             if(_map.CanUseBackgroundMap)
@@ -416,7 +415,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                 else
                 {
                     //Check if any of the used troughput exists. If so, stop the process
-                    if (_ValidateTS(_txtRatingName.Text + " - Hraw") || _ValidateTS(_txtRatingName.Text + " - Happr") || _ValidateTS(_txtRatingName.Text + " - Qraw") || _ValidateTS(_txtRatingName.Text + " - Qappr"))
+                    if (_TimeSeriesExists(_txtRatingName.Text + " - Hraw") || _TimeSeriesExists(_txtRatingName.Text + " - Happr") || _TimeSeriesExists(_txtRatingName.Text + " - Qraw") || _TimeSeriesExists(_txtRatingName.Text + " - Qappr"))
                     {
                         Message.ShowWarningDialog(Tools.RatingCurveNameTSExist_Error, Tools.Input_Error);
                         return false;
@@ -426,7 +425,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             }
         }
 
-        private bool _ValidateTS(string name)
+        private bool _TimeSeriesExists(string name)
         {
             bool result = false;
 
@@ -534,11 +533,11 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
         private void _AddActiveTS(IDataSeries ds)
         {
             _tsModule.TimeSeriesList.Add(ds);
-            ITimeSeriesFeatureAssociation g = _tsModule.TimeSeriesFeatureAssociationList.CreateNew();
-            g.TimeSeriesId = ds.Id;
-            g.FeatureClassId = _streamGaugeFC.Id;
-            g.FeatureId = _streamGaugeFT.Id;
-            _tsModule.TimeSeriesFeatureAssociationList.Add(g);
+            ITimeSeriesFeatureAssociation asso = _tsModule.TimeSeriesFeatureAssociationList.CreateNew();
+            asso.TimeSeriesId = ds.Id;
+            asso.FeatureClassId = _streamGaugeFC.Id;
+            asso.FeatureId = _streamGaugeFT.Id;
+            _tsModule.TimeSeriesFeatureAssociationList.Add(asso);
         }
 
         /// <summary>

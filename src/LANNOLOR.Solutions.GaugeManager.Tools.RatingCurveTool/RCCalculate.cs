@@ -8,9 +8,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
     {
         public static double? QCalculate(double? level, double? c, double? n, double? h0)
         {
-            double? q;
-
-            double qLog = Math.Log(Convert.ToDouble(c));
+            double cLog = Math.Log(Convert.ToDouble(c));
             double? nLog = n;
 
             double? H1mH0 = level - h0;
@@ -19,16 +17,14 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             double hLog = Math.Log(Convert.ToDouble(H1mH0));
             nLog *= hLog;
 
-            double? qn = qLog + nLog;
+            double? qLog = cLog + nLog;
 
-            q = (qn != null) ? Math.Exp(Convert.ToDouble(qn)) : double.NaN;
-            return q;
+            return (qLog != null) ? Math.Exp(Convert.ToDouble(qLog)) : double.NaN;
         }
 
         public static double HCalculate(double discharge, double c, double n, double h0)
         {
-            double? h = Math.Pow(discharge / c, 1.0 / n) + h0;
-            return (double)h;
+            return Math.Pow(discharge / c, 1.0 / n) + h0;
         }
 
         public static IDataSeries TruncateDSByPeriod(IDataSeries ds, DateTime start, DateTime end, IDataSeries result)
@@ -36,11 +32,10 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             if (ds != null)
             {
                 IList<IDataSeriesValuePair> values = new List<IDataSeriesValuePair>();
-                IList<IDataSeriesValuePair> pairs = ds.GetAll();
                 DateTime time;
-                foreach (IDataSeriesValuePair p in pairs)
+                foreach (IDataSeriesValuePair p in ds.GetAll())
                 {
-                    time = Convert.ToDateTime(p.XValue);
+                    time = p.XValue;
                     if (CompareTimesByYearMonthDay(time, start) >= 0 && CompareTimesByYearMonthDay(time, end) <= 0)
                     {
                         values.Add(p);

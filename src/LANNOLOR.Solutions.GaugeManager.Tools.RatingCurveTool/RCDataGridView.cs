@@ -32,7 +32,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
         public RCDataGridView(IContainer container)
             : base()
         {
-            container.Add((IComponent)this);
+            container.Add(this);
             InitializeComponent();
             _InitializeData();
         }

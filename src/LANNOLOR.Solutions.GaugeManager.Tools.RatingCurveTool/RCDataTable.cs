@@ -83,26 +83,23 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                                 object readH = row[1];
                                 object readQ = row[2];
                                 i++;
-                                string DES = string.Empty;
+                                string cell = string.Empty;
                                 if (readTime == null || string.IsNullOrEmpty(readTime.ToString()))
                                 {
-                                    DES = "A" + i.ToString();
-                                    var form1 = new DataEmptyMessageForm(DES);
-                                    form1.ShowDialog();
+                                    cell = "A" + i.ToString();
+                                    new DataEmptyMessageForm(cell).ShowDialog();
                                     return false;                                
                                 }
                                 if (readH == null || string.IsNullOrEmpty(readH.ToString()))
                                 {
-                                    DES = "B" + i.ToString();
-                                    var form1 = new DataEmptyMessageForm(DES);
-                                    form1.ShowDialog();
+                                    cell = "B" + i.ToString();
+                                    new DataEmptyMessageForm(cell).ShowDialog();
                                     return false;                                
                                 }
                                 if (readQ == null || string.IsNullOrEmpty(readQ.ToString()))
                                 {
-                                    DES = "C" + i.ToString();
-                                    var form1 = new DataEmptyMessageForm(DES);
-                                    form1.ShowDialog();
+                                    cell = "C" + i.ToString();
+                                    new DataEmptyMessageForm(cell).ShowDialog();
                                     return false;                                
                                 }
                                 try
@@ -206,8 +203,8 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                                 _DataGridView.Rows.Add();
 
                                 _DataGridView.Rows[j].Cells[0].Value = readTime;
-                                _DataGridView.Rows[j].Cells[1].Value = Convert.ToDouble(readH, System.Globalization.CultureInfo.CurrentCulture);
-                                _DataGridView.Rows[j].Cells[3].Value = Convert.ToDouble(readQ, System.Globalization.CultureInfo.CurrentCulture);
+                                _DataGridView.Rows[j].Cells[1].Value = readH;
+                                _DataGridView.Rows[j].Cells[3].Value = readQ;
                                 j++;
                             }
                         }
@@ -353,7 +350,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             _DataGridView.ReadOnly = false;            
         }
 
-        private void _RaiseEvent()
+        private void _SubscribeEvents()
         {
             _DataGridView.CellValueChanged += _DataGridView_CellValueChanged;
             _DataGridView.RowHeaderMouseClick += _DataGridView_RowHeaderMouseClick;
@@ -409,14 +406,12 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
 
         private DataGridViewTextBoxColumn _CreateTextBoxColumn(string columnName)
         {
-            var textBoxColumn = new DataGridViewTextBoxColumn
+            return new DataGridViewTextBoxColumn
             {
                 Name = columnName,
                 HeaderText = columnName,
                 AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill
             };
-
-            return textBoxColumn;
         }
 
         private int _GetColumnIndex(string columnName)
@@ -523,9 +518,8 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                     {
                         _DataGridView.EndEdit(DataGridViewDataErrorContexts.Commit);
                     }
-                    int index = row.Index;                    
                     CustomDataGridRow newRow = new CustomDataGridRow();
-                    _DataGridView.Rows.Insert(index, newRow);                    
+                    _DataGridView.Rows.Insert(row.Index, newRow);                    
                 }
                 else
                 {
@@ -634,7 +628,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             InitializeComponent();
             _InitializeComponet();
             _InitializeFormat();
-            _RaiseEvent();
+            _SubscribeEvents();
         }
 
         public RCDataTable(IContainer container)

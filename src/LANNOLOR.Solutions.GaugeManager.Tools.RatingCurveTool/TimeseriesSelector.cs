@@ -15,7 +15,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
     {
         #region Fields
 
-        private const int _constant = 40;
+        private const int _topClearance = 40;
         private const int _bottomClearance = 33;
 
         private IDataSeries _dataseries = null;
@@ -312,8 +312,8 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
         {
             try
             {
-                this.dataGridTimeseriesSelector.Top = (this.queryBuilderTimeseriesSelectorControl.Height + _constant);
-                this.dataGridTimeseriesSelector.Height = (this.Height - this.queryBuilderTimeseriesSelectorControl.Height - _bottomClearance - _constant);
+                this.dataGridTimeseriesSelector.Top = (this.queryBuilderTimeseriesSelectorControl.Height + _topClearance);
+                this.dataGridTimeseriesSelector.Height = (this.Height - this.queryBuilderTimeseriesSelectorControl.Height - _bottomClearance - _topClearance);
             }
             catch (Exception exception)
             {
