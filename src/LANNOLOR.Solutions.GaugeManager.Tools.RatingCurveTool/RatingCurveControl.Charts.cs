@@ -78,37 +78,37 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
         /// <returns></returns>
         private ChartArea _CreateChartArea(String chartAreaName)
         {
-            ChartArea _chartArea = new ChartArea();
-            _chartArea.Name = chartAreaName;
-            _chartArea.InnerPlotPosition.Auto = true;
-            _chartArea.AlignmentOrientation = AreaAlignmentOrientations.Vertical;
-            _chartArea.AlignmentStyle = AreaAlignmentStyles.All;
+            ChartArea chartArea = new ChartArea();
+            chartArea.Name = chartAreaName;
+            chartArea.InnerPlotPosition.Auto = true;
+            chartArea.AlignmentOrientation = AreaAlignmentOrientations.Vertical;
+            chartArea.AlignmentStyle = AreaAlignmentStyles.All;
 
-            _chartArea.CursorX.IsUserEnabled = true;
-            _chartArea.CursorX.IsUserSelectionEnabled = true;
-            _chartArea.CursorX.LineColor = Color.Empty;
-            _chartArea.AxisX.IsStartedFromZero = true;
+            chartArea.CursorX.IsUserEnabled = true;
+            chartArea.CursorX.IsUserSelectionEnabled = true;
+            chartArea.CursorX.LineColor = Color.Empty;
+            chartArea.AxisX.IsStartedFromZero = true;
 
-            _chartArea.AxisY.ScaleView.MinSize = 0.001;
-            _chartArea.AxisX.ScaleView.MinSize = 0.25;
-            _chartArea.AxisY2.ScaleView.MinSize = 0.001;
-            _chartArea.AxisX2.ScaleView.MinSize = 0.25;
+            chartArea.AxisY.ScaleView.MinSize = 0.001;
+            chartArea.AxisX.ScaleView.MinSize = 0.25;
+            chartArea.AxisY2.ScaleView.MinSize = 0.001;
+            chartArea.AxisX2.ScaleView.MinSize = 0.25;
 
-            _chartArea.AxisY.LabelAutoFitMaxFontSize = 8;
-            _chartArea.AxisX.LabelAutoFitMaxFontSize = 8;
-            _chartArea.AxisY.MajorGrid.LineColor = Color.LightGray;
-            _chartArea.AxisX.MajorGrid.LineColor = Color.LightGray;
+            chartArea.AxisY.LabelAutoFitMaxFontSize = 8;
+            chartArea.AxisX.LabelAutoFitMaxFontSize = 8;
+            chartArea.AxisY.MajorGrid.LineColor = Color.LightGray;
+            chartArea.AxisX.MajorGrid.LineColor = Color.LightGray;
 
 
-            _chartArea.CursorX.Interval = 1;
-            _chartArea.CursorY.Interval = 0.0001;
+            chartArea.CursorX.Interval = 1;
+            chartArea.CursorY.Interval = 0.0001;
 
-            return _chartArea;
+            return chartArea;
         }
 
         private Legend _AddNewLegendArea(String chartAreaName)
         {
-            Legend _legend = new Legend()
+            return new Legend()
             {
                 Name = chartAreaName,
                 Title = String.Empty,
@@ -118,12 +118,11 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                 Docking = Docking.Right,
                 DockedToChartArea = chartAreaName
             };
-            return _legend;
         }
 
         private Series _CreateSeries(String seriesName)
         {
-            Series _series = new Series()
+            return new Series()
             {
                 Name = seriesName,
                 XValueType = ChartValueType.DateTime,
@@ -134,12 +133,11 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                 MarkerSize = 10,
                 BorderWidth = 2,
             };
-            return _series;
         }
        
         private Series _CreateScatterSeries(String seriesName)
         {
-            Series _series = new Series()
+            return new Series()
             {
                 Name = seriesName,
                 XValueType = ChartValueType.Double,
@@ -147,13 +145,12 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                 MarkerStyle = MarkerStyle.Circle,
                 MarkerSize = 8
             };
-            return _series;
         }
              
         /// <summary>
         /// Set Color Scatter Chart point
         /// </summary>
-        private void _SetColorScatterPoint(List<DateTime> period)
+        private void _SetColorScatterPoint(List<DateTime> periods)
         {
             _itemColor.Enabled = true;
             _itemColor.Checked = true;
@@ -165,24 +162,24 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             if (_rawScatterSeries.Points.Count > 0)
             {                
                 DateTime maxTime = (DateTime)_rawScatterSeries.Points.Max(f => f.Tag);
-                for (int i = 0; i < period.Count; i++)
+                for (int i = 0; i < periods.Count; i++)
                 {
                     
                     String domainName = String.Empty;
 
                     IList<DataPoint> rawPoints = new List<DataPoint>();
                     IList<DataPoint> appPoints = new List<DataPoint>();
-                    if (i != period.Count - 1)
+                    if (i != periods.Count - 1)
                     {                        
-                        domainName = period[i].ToShortDateString() + "-" + period[i + 1].ToShortDateString();
-                        rawPoints = _rawScatterSeries.Points.Where(p => ((DateTime)p.Tag > period[i] && (DateTime)p.Tag <= period[i + 1])).ToList();
-                        appPoints = _approvedScatterSeries.Points.Where(p => ((DateTime)p.Tag > period[i] && (DateTime)p.Tag <= period[i + 1])).ToList();
+                        domainName = periods[i].ToShortDateString() + "-" + periods[i + 1].ToShortDateString();
+                        rawPoints = _rawScatterSeries.Points.Where(p => ((DateTime)p.Tag > periods[i] && (DateTime)p.Tag <= periods[i + 1])).ToList();
+                        appPoints = _approvedScatterSeries.Points.Where(p => ((DateTime)p.Tag > periods[i] && (DateTime)p.Tag <= periods[i + 1])).ToList();
                     }
                     else
                     {
-                        domainName = period[i].ToShortDateString() + "-" + maxTime.ToShortDateString();                       
-                        rawPoints = _rawScatterSeries.Points.Where(p => ((DateTime)p.Tag > period[i])).ToList();
-                        appPoints = _approvedScatterSeries.Points.Where(p => ((DateTime)p.Tag > period[i])).ToList();
+                        domainName = periods[i].ToShortDateString() + "-" + maxTime.ToShortDateString();                       
+                        rawPoints = _rawScatterSeries.Points.Where(p => ((DateTime)p.Tag > periods[i])).ToList();
+                        appPoints = _approvedScatterSeries.Points.Where(p => ((DateTime)p.Tag > periods[i])).ToList();
                     }
 
                     String seriesRawName = domainName + _hqRaw;
@@ -241,10 +238,10 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             }
             if (!exist)
             {
-                ChartArea _chartAreaDiff = new ChartArea();
-                _chartAreaDiff.Name = _qdChartAreaName;
-                _chartAreaDiff.AxisY.Title = _qDiff;
-                _hqScatterAdvancedChart.ChartAreas.Add(_chartAreaDiff);
+                ChartArea diffArea = new ChartArea();
+                diffArea.Name = _qdChartAreaName;
+                diffArea.AxisY.Title = _qDiff;
+                _hqScatterAdvancedChart.ChartAreas.Add(diffArea);
                 _hqScatterAdvancedChart.Legends.Add(_legendDiff);
             }
         }
@@ -283,29 +280,29 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
 
         private ChartArea _CreateQHApprovedChartArea()
         {
-            ChartArea _chartArea = _CreateChartArea(_hqApprovedChartAreaName);
-            _chartArea.AxisX.Title = "H approved [m]";
-            _chartArea.AxisY.Title = "Q approved [m^3/s]";  
-            _chartArea.AxisX.IsStartedFromZero = false;
-            _chartArea.AxisY.IsStartedFromZero = false;   
+            ChartArea chartArea = _CreateChartArea(_hqApprovedChartAreaName);
+            chartArea.AxisX.Title = "H approved [m]";
+            chartArea.AxisY.Title = "Q approved [m^3/s]";  
+            chartArea.AxisX.IsStartedFromZero = false;
+            chartArea.AxisY.IsStartedFromZero = false;   
                       
-            _hqScatterAdvancedChart.ChartAreas.Add(_chartArea);
+            _hqScatterAdvancedChart.ChartAreas.Add(chartArea);
             _hqScatterAdvancedChart.Legends.Add(_AddNewLegendArea(_hqApprovedChartAreaName));
 
-            Series _series = _CreateScatterSeries(_hqApproved);
-            _series.ChartType = SeriesChartType.Point;
+            Series approvedSeries = _CreateScatterSeries(_hqApproved);
+            approvedSeries.ChartType = SeriesChartType.Point;
             foreach (var point in _hqScatterChart.Series[_hqApproved].Points)
             {
                 
-                _series.Points.AddXY(point.YValues[0], point.XValue);
-                _series.Points[_series.Points.Count - 1].Tag = point.Tag;           
+                approvedSeries.Points.AddXY(point.YValues[0], point.XValue);
+                approvedSeries.Points[approvedSeries.Points.Count - 1].Tag = point.Tag;           
             }
-            _series.ChartArea = _hqApprovedChartAreaName;
-            _series.Legend = _hqApprovedChartAreaName;
-            _series.Color = Color.SteelBlue;
+            approvedSeries.ChartArea = _hqApprovedChartAreaName;
+            approvedSeries.Legend = _hqApprovedChartAreaName;
+            approvedSeries.Color = Color.SteelBlue;
 
-            _hqScatterAdvancedChart.Series.Add(_series);
-            return _chartArea;
+            _hqScatterAdvancedChart.Series.Add(approvedSeries);
+            return chartArea;
         }
 
         /// <summary>
@@ -336,9 +333,8 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                     segmentList.FirstOrDefault(f => ((Double)f.Key[0] <= waterLevel && waterLevel < (Double)f.Key[1]));
                 if (segment.Key != null && segment.Value != null)
                 {
-                    Double? q = RCCalculate.QCalculate(waterLevel, segment.Value.CValue, segment.Value.nValue,
+                    return RCCalculate.QCalculate(waterLevel, segment.Value.CValue, segment.Value.nValue,
                                                        segment.Value.H0Value);
-                    return q;                    
                 }
             }
             return Double.NaN;
@@ -413,10 +409,6 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                     series.Points.Add(point);
                 }
             }
-            if (_rawScatterSeries.Points.Count > 0)
-            {
-                DateTime startTime = (DateTime) _rawScatterSeries.Points.Min(f => f.Tag);
-            }
         }
 
         /// <summary>
@@ -426,18 +418,18 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
         /// <param name="ds"></param>
         private void _SetSeriesData(Series series, IDataSeries ds)
         { 
-            IList<IDataSeriesValuePair> pair = ds.GetAll();
+            IList<IDataSeriesValuePair> pairs = ds.GetAll();
            
-            DateTime[] tempX = new DateTime[pair.Count];
-            Double?[] tempY = new Double?[pair.Count];
-            for (int i = 0; i < pair.Count; i++)
+            DateTime[] xValues = new DateTime[pairs.Count];
+            Double?[] yValues = new Double?[pairs.Count];
+            for (int i = 0; i < pairs.Count; i++)
             {                
-                IDataSeriesValuePair tempPair = pair[i];
-                tempX[i] = tempPair.XValue;   
-                tempY[i] = tempPair.YValue;       
+                IDataSeriesValuePair pair = pairs[i];
+                xValues[i] = pair.XValue;   
+                yValues[i] = pair.YValue;       
             }
-            if (pair.Count > 0)                 
-                series.Points.DataBindXY (tempX, new System.Collections.IEnumerable[] {tempY});
+            if (pairs.Count > 0)                 
+                series.Points.DataBindXY (xValues, new System.Collections.IEnumerable[] {yValues});
 
         }
        

@@ -46,26 +46,26 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                     Cursor = Cursors.WaitCursor;
                     IList<IDataSeriesValuePair> tsHList = tsH.GetAll();
                     IList<IDataSeriesValuePair> tsQList = new List<IDataSeriesValuePair>();
-                    IDataSeriesValuePair tt;
+                    IDataSeriesValuePair qPair;
                     double? q;
                     foreach (IDataSeriesValuePair p in tsHList)
                     {
-                        tt = tsQ.CreateNew();
-                        tt.XValue = p.XValue;
+                        qPair = tsQ.CreateNew();
+                        qPair.XValue = p.XValue;
                         if (p.YValue!=null && !double.IsNaN(p.YValue.Value))
                         {
-                            q = _CalculateQ(Convert.ToDateTime(tt.XValue), Convert.ToDouble(p.YValue));
+                            q = _CalculateQ(qPair.XValue, p.YValue.Value);
                             if (q.HasValue && !double.IsNaN(q.Value))
-                                tt.YValue = q;
+                                qPair.YValue = q;
                             else
                             {
-                                tt.YValue = null;
+                                qPair.YValue = null;
                             }
                         }
                         else 
-                            tt.YValue = null;
+                            qPair.YValue = null;
                         
-                        tsQList.Add(tt);
+                        tsQList.Add(qPair);
                     }
                     tsQ.SetData(tsQList);
                     _tsModule.TimeSeriesList.Update(tsQ,true);
@@ -154,7 +154,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
         {
             _hRawDS = _tsModule.TimeSeriesList.CreateNew();
             _hRawDS.Name = _hRaw;
-            IDataSeries ds = _tsModule.TimeSeriesList.Fetch((object)_ratingCurve.HRawTimeSeriesId);
+            IDataSeries ds = _tsModule.TimeSeriesList.Fetch(_ratingCurve.HRawTimeSeriesId);
             _hRawDS.SetData(ds.GetAll());
             if (ds.Count > 0)
                 _toolStripButtonEditPeriod.Enabled = true;
@@ -303,28 +303,28 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
         private bool _CheckRCTS(IRatingCurve rc)
         {
             bool retValue = true;
-            IDataSeries hActiveDS = _tsModule.TimeSeriesList.Fetch((object)rc.HRawTimeSeriesId);
-            IDataSeries hApprovedDS = _tsModule.TimeSeriesList.Fetch((object)rc.HApprovedTimeSeriesId);
-            IDataSeries qActiveDS = _tsModule.TimeSeriesList.Fetch((object)rc.QRawTimeSeriesId);
-            IDataSeries qApprovedDS = _tsModule.TimeSeriesList.Fetch((object)rc.QApprovedTimeSeriesId);
-            IDataSeries hObsDS;
+            IDataSeries hRawDS = _tsModule.TimeSeriesList.Fetch(rc.HRawTimeSeriesId);
+            IDataSeries hApprovedDS = _tsModule.TimeSeriesList.Fetch(rc.HApprovedTimeSeriesId);
+            IDataSeries qRawDS = _tsModule.TimeSeriesList.Fetch(rc.QRawTimeSeriesId);
+            IDataSeries qApprovedDS = _tsModule.TimeSeriesList.Fetch(rc.QApprovedTimeSeriesId);
+            IDataSeries activeDS;
             if (rc.HObservedTimeSeriesId!=null)
             {
-                hObsDS=_tsModule.TimeSeriesList.Fetch((object)rc.HObservedTimeSeriesId);
-                if (hObsDS == null)
+                activeDS=_tsModule.TimeSeriesList.Fetch(rc.HObservedTimeSeriesId);
+                if (activeDS == null)
                 {
                     retValue = false;
                 }
             }
             if (rc.QCalculatedTimeSeriesId != null)
             {
-                hObsDS = _tsModule.TimeSeriesList.Fetch((object)rc.QCalculatedTimeSeriesId);
-                if (hObsDS == null)
+                activeDS = _tsModule.TimeSeriesList.Fetch(rc.QCalculatedTimeSeriesId);
+                if (activeDS == null)
                 {
                     retValue = false;
                 }
             }
-            if (hActiveDS == null || hApprovedDS == null || qActiveDS == null || qApprovedDS == null)
+            if (hRawDS == null || hApprovedDS == null || qRawDS == null || qApprovedDS == null)
             {
                 retValue = false;
             }
@@ -435,15 +435,14 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             Boolean jump = false;
             while (begin.Year < end.Year)
             {
-                DateTime midPeriod = begin.AddYears(period);
-                if (midPeriod.Year >= end.Year)
+                DateTime periodEnd = begin.AddYears(period);
+                if (periodEnd.Year >= end.Year)
                 {
-                    midPeriod = end;
+                    periodEnd = end;
                     jump = true;
                 }
-                string str = string.Format("{0} - {1}", begin.ToShortDateString(), midPeriod.ToShortDateString());
-                _strPeriods.Add(str);
-                _periods.Add(midPeriod);
+                _strPeriods.Add(string.Format("{0} - {1}", begin.ToShortDateString(), periodEnd.ToShortDateString()));
+                _periods.Add(periodEnd);
                 begin = begin.AddYears(period);
             }
             if (!jump)

@@ -73,7 +73,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
 						double? discharge = _CalculateQ(start, level);
 						if (discharge != null)
 						{
-							discharge = double.Parse(Convert.ToDouble(discharge).ToString("f4"));
+							discharge = double.Parse(discharge.Value.ToString("f4"));
 							series.Points.AddXY(level, discharge);
 						}
 						level += interval;

@@ -262,7 +262,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
 
                 if (currentS != null)
                 {
-                    y = double.Parse(Convert.ToDouble(y).ToString("f4"));
+                    y = double.Parse(y.ToString("f4"));
                     var oldPoint = currentS.Points.FirstOrDefault(f => f.XValue == x && f.YValues[0] == y);
 
                     if (oldPoint != null)
@@ -565,8 +565,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             _hqChart.ChartAreas.Add(hChartArea);
 
             //Legend Creation
-            Legend hChartLegend = _AddNewLegendArea("H");
-            _hqChart.Legends.Add(hChartLegend);
+            _hqChart.Legends.Add(_AddNewLegendArea("H"));
 
 
             //Q
@@ -577,8 +576,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
 
             _hqChart.ChartAreas.Add(qChartArea);
 
-            Legend qChartLegend = _AddNewLegendArea("Q");
-            _hqChart.Legends.Add(qChartLegend);
+            _hqChart.Legends.Add(_AddNewLegendArea("Q"));
 
 
 
@@ -631,8 +629,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             _hqScatterChart.ChartAreas.Add(chartArea);
 
             //Legend Creation
-            Legend hChartLegend = _AddNewLegendArea("Q/H");
-            _hqScatterChart.Legends.Add(hChartLegend);
+            _hqScatterChart.Legends.Add(_AddNewLegendArea("Q/H"));
 
             _rawScatterSeries = _CreateScatterSeries(_hqRaw);
             _rawScatterSeries.ChartArea = "Q/H";

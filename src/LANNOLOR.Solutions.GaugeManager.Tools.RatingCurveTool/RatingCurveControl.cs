@@ -39,7 +39,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             _InitilizeModule();
             _InitializeComponet();
             this._bindingSourceSegments.DataSource = this._segmentsFormats;
-            this.Load += new EventHandler(_RatingCurveDataview_Load);
+            this.Load += new EventHandler(_RatingCurveControl_Load);
         }
 
         #region Public properties
@@ -210,7 +210,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                 Cursor = Cursors.Default;
             }
         }
-        private void _RatingCurveDataview_Load(object sender, EventArgs e)
+        private void _RatingCurveControl_Load(object sender, EventArgs e)
         {
         }
 
@@ -482,7 +482,6 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
         private void _ToolStripButtonEditRC_Click(object sender, EventArgs e)
         {
             NewRatingCurveForm form = new NewRatingCurveForm(_shell, _streamGauge, _attribute, _tool.TimeseriesRootPath, _ratingCurve);
-            var index = _toolStripComboBoxRC.SelectedIndex;
             if (form.ShowDialog() == DialogResult.OK)
             {
                 _ratingCurve = form.RativeCurve;
@@ -548,10 +547,9 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                 if (this._rcDic.Count != 0&&this._changed)
                 {
                     _ResetSegmentsByPeriods();
-                    DateTime time1 = (DateTime)this._rawScatterSeries.Points.Max(f => f.Tag);
                     if (!this._rcDic.Keys.Contains(time.ToShortDateString()))
                     {
-                        this._rcDic.Add(time1.ToShortDateString(), new List<IRatingCurveSegment>());
+                        this._rcDic.Add(time.ToShortDateString(), new List<IRatingCurveSegment>());
                     }
                      form = new EditRatingCurveForm(_tsModule, _rcDic, _gaugeModule, _ratingCurve.Id);
                 }

@@ -492,7 +492,6 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
         private void _BtnEditRC_Click(object sender, EventArgs e)
         {
             NewRatingCurveForm newForm = new NewRatingCurveForm(_shell, _streamGauge, _attribute,_tool.TimeseriesRootPath,_ratingCurve);
-            int index = _comRatingCurve.SelectedIndex;
             if (newForm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 _ratingCurve = newForm.RativeCurve;
@@ -644,7 +643,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                 {
                     IDataSeriesValuePair qPair = QSeries.CreateNew();
                     qPair.XValue = hPair.XValue;
-                    double? qValue = _CalculateQ(Convert.ToDateTime(qPair.XValue),Convert.ToDouble(hPair.YValue));
+                    double? qValue = _CalculateQ(qPair.XValue,Convert.ToDouble(hPair.YValue));
                     if (qValue != null && !double.IsNaN(qValue.Value))
                     {
                          qPair.YValue = qValue;
@@ -771,11 +770,11 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             if (!string.IsNullOrEmpty(_streamGauge) && !string.IsNullOrEmpty(_attribute))
             {
                 IFeatureClass fc = _gisModule.FeatureClassList.Fetch(_streamGauge);
-                IList<IFeature> temp = fc.FetchAll();
-                if (temp.Count > 0)
+                IList<IFeature> sgFeatures = fc.FetchAll();
+                if (sgFeatures.Count > 0)
                 {
                     bool hasAttribute = false;
-                    foreach (IFeature item in temp)
+                    foreach (IFeature item in sgFeatures)
                     {
                         if (item[_attribute] != null)
                         {
@@ -1036,16 +1035,15 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             while (startTime.Year < maxTime.Year)
             {
                 
-                DateTime temp = startTime.AddYears(period); 
-                if (temp.Year >= maxTime.Year)
+                DateTime periodEnd = startTime.AddYears(period); 
+                if (periodEnd.Year >= maxTime.Year)
                 {
-                    temp = maxTime;
+                    periodEnd = maxTime;
                     isEdge = true;
                 }
 
-                string strPeriods = string.Format("{0} - {1}", startTime.ToShortDateString(), temp.ToShortDateString());                
-                 _strPeriods.Add(strPeriods);
-                 _periods.Add(temp);
+                 _strPeriods.Add(string.Format("{0} - {1}", startTime.ToShortDateString(), periodEnd.ToShortDateString()));
+                 _periods.Add(periodEnd);
                 startTime = startTime.AddYears(period);
              
             }
@@ -1331,19 +1329,19 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                         return;
                     }
                     seriesName = _hRaw == seriesName || _qRaw == seriesName ? _hqRaw : _hqApproved;
-                    double temp1 = (double)x;
+                    double xValue = (double)x;
                     if (chart.Series[seriesName].Points.FirstOrDefault(f => (DateTime)f.Tag == date) != null)
                     {
                         DataPoint point = chart.Series[seriesName].Points.FirstOrDefault(f => (DateTime)f.Tag == date);
                         point.YValues = new double[] {yvalue};
-                        point.XValue = temp1;
+                        point.XValue = xValue;
                     }
                     else
                     {
                         if (!double.IsNaN(yvalue))
                         {
                             DataPoint point = new DataPoint();
-                            point.XValue = temp1;
+                            point.XValue = xValue;
                             point.YValues = new double[] {yvalue};
                             point.Tag = date;
                             chart.Series[seriesName].Points.Add(point);
@@ -1430,8 +1428,6 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
         /// <param name="e"></param>
         private void _CustomView_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
         {
-            DataGridView view = sender as DataGridView;
-
             if (_segmentsCurrent != null && _segmentsCurrent.Count > 0)
             {
                 if (!_CheckClearSegments(true)) e.Cancel = true;
@@ -1449,22 +1445,22 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             {
                 if (e.ColumnIndex > -1 && e.RowIndex > -1)
                 {
-                    DataGridView currentCell = sender as DataGridView;
-                    DateTime current = (DateTime)currentCell[0, e.RowIndex].Value;
+                    DataGridView dataGridView = sender as DataGridView;
+                    DateTime date = (DateTime)dataGridView[0, e.RowIndex].Value;
                     if (_hqChart != null)
                     {
-                        if (e.ColumnIndex != 0 && currentCell[0, e.RowIndex].Value != null)
+                        if (e.ColumnIndex != 0 && dataGridView[0, e.RowIndex].Value != null)
                         {
-                            _SetSeries(_hqChart, currentCell.Columns[e.ColumnIndex].Name, currentCell[0, e.RowIndex].Value, currentCell[e.ColumnIndex, e.RowIndex].Value, current);
-                            _SetDS(currentCell.Columns[e.ColumnIndex].Name, (DateTime)currentCell[0, e.RowIndex].Value, currentCell[e.ColumnIndex, e.RowIndex].Value);
+                            _SetSeries(_hqChart, dataGridView.Columns[e.ColumnIndex].Name, dataGridView[0, e.RowIndex].Value, dataGridView[e.ColumnIndex, e.RowIndex].Value, date);
+                            _SetDS(dataGridView.Columns[e.ColumnIndex].Name, (DateTime)dataGridView[0, e.RowIndex].Value, dataGridView[e.ColumnIndex, e.RowIndex].Value);
                         }
                         else if (e.ColumnIndex == 0)
                         {
-                            for (int i = 1; i < currentCell.Columns.Count; i++)
+                            for (int i = 1; i < dataGridView.Columns.Count; i++)
                             {
 
-                                _SetSeries(_hqChart, currentCell.Columns[i].Name, currentCell[0, e.RowIndex].Value, currentCell[i, e.RowIndex].Value, current);
-                                _SetDS(currentCell.Columns[i].Name, (DateTime)currentCell[0, e.RowIndex].Value, currentCell[i, e.RowIndex].Value);
+                                _SetSeries(_hqChart, dataGridView.Columns[i].Name, dataGridView[0, e.RowIndex].Value, dataGridView[i, e.RowIndex].Value, date);
+                                _SetDS(dataGridView.Columns[i].Name, (DateTime)dataGridView[0, e.RowIndex].Value, dataGridView[i, e.RowIndex].Value);
 
                             }
                         }
@@ -1477,16 +1473,16 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                         {
                             case 1:
                             case 3:
-                                if (currentCell[1, e.RowIndex].Value != null && currentCell[3, e.RowIndex].Value != null)
+                                if (dataGridView[1, e.RowIndex].Value != null && dataGridView[3, e.RowIndex].Value != null)
                                 {
-                                    _SetSeries(_hqScatterChart, currentCell.Columns[e.ColumnIndex].Name, currentCell[3, e.RowIndex].Value, currentCell[1, e.RowIndex].Value, current);
+                                    _SetSeries(_hqScatterChart, dataGridView.Columns[e.ColumnIndex].Name, dataGridView[3, e.RowIndex].Value, dataGridView[1, e.RowIndex].Value, date);
                                 }
                                 break;
                             case 2:
                             case 4:
-                                if (currentCell[2, e.RowIndex].Value != null && currentCell[4, e.RowIndex].Value != null)
+                                if (dataGridView[2, e.RowIndex].Value != null && dataGridView[4, e.RowIndex].Value != null)
                                 {
-                                    _SetSeries(_hqScatterChart, currentCell.Columns[e.ColumnIndex].Name, currentCell[4, e.RowIndex].Value, currentCell[2, e.RowIndex].Value, current);
+                                    _SetSeries(_hqScatterChart, dataGridView.Columns[e.ColumnIndex].Name, dataGridView[4, e.RowIndex].Value, dataGridView[2, e.RowIndex].Value, date);
                                 }
                                 break;
                         }
@@ -1608,8 +1604,8 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             QueryElement element = new QueryElement("RatingCurve.Id", _ratingCurve.Id, QueryOperator.EqualTo);
             query.Add(element);
             
-            IList<IRatingCurveSegment> segmentsTemp = _gaugeModule.RatingCurveSegmentList.Fetch(query);
-            foreach (IRatingCurveSegment segment in segmentsTemp)
+            IList<IRatingCurveSegment> segments = _gaugeModule.RatingCurveSegmentList.Fetch(query);
+            foreach (IRatingCurveSegment segment in segments)
             {
                 _gaugeModule.RatingCurveSegmentList.Delete(segment.Id);
             }
@@ -1815,9 +1811,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
         /// <returns>A legend</returns>
         private Legend _AddNewLegendArea(string chartAreaName)
         {
-            Legend legendArea = new Legend { Name = chartAreaName, Title = string.Empty, IsDockedInsideChartArea = true, InsideChartArea = chartAreaName, Alignment = StringAlignment.Near, Docking = Docking.Right, DockedToChartArea = chartAreaName };
-
-            return legendArea;
+            return new Legend { Name = chartAreaName, Title = string.Empty, IsDockedInsideChartArea = true, InsideChartArea = chartAreaName, Alignment = StringAlignment.Near, Docking = Docking.Right, DockedToChartArea = chartAreaName };
         }
 
         /// <summary>
@@ -1844,8 +1838,8 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
         /// <summary>
         /// Set scatter series color.
         /// </summary>
-        /// <param name="period">Periods list, has to be ordered</param>
-        private void _SetColorScatterPoint(List<DateTime> period)
+        /// <param name="periods">Periods list, has to be ordered</param>
+        private void _SetColorScatterPoint(List<DateTime> periods)
         {
             _itemColor.Checked = true;
 
@@ -1858,23 +1852,23 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             _scatterAdvancedSeriesRaw.Clear();
             _scatterAdvancedSeriesApp.Clear();
             // create series
-            for (int i = 0; i < period.Count - 1; i++)
+            for (int i = 0; i < periods.Count - 1; i++)
             {
                 string name = string.Empty;
                 List<DataPoint> raw = new List<DataPoint>();
                 List<DataPoint> app = new List<DataPoint>();
 
-                if (i != period.Count-1)
+                if (i != periods.Count-1)
                 {
-                    name = period[i].ToShortDateString() + "-" + period[i + 1].ToShortDateString();
-                    raw = _rawScatterSeries.Points.Where(f => period[i] <= (DateTime)f.Tag && (DateTime)f.Tag < period[i + 1]).ToList();
-                    app = _approvedScatterSeries.Points.Where(f => period[i] <= (DateTime)f.Tag && (DateTime)f.Tag < period[i + 1]).ToList();
+                    name = periods[i].ToShortDateString() + "-" + periods[i + 1].ToShortDateString();
+                    raw = _rawScatterSeries.Points.Where(f => periods[i] <= (DateTime)f.Tag && (DateTime)f.Tag < periods[i + 1]).ToList();
+                    app = _approvedScatterSeries.Points.Where(f => periods[i] <= (DateTime)f.Tag && (DateTime)f.Tag < periods[i + 1]).ToList();
                 }
                 else
                 {
-                     name = period[i].ToShortDateString() + "-" + maxTime.ToShortDateString();
-                    raw = _rawScatterSeries.Points.Where(f => period[i] <= (DateTime)f.Tag && (DateTime)f.Tag < maxTime).ToList();
-                    app = _approvedScatterSeries.Points.Where(f => period[i] <= (DateTime)f.Tag && (DateTime)f.Tag < maxTime).ToList();
+                     name = periods[i].ToShortDateString() + "-" + maxTime.ToShortDateString();
+                    raw = _rawScatterSeries.Points.Where(f => periods[i] <= (DateTime)f.Tag && (DateTime)f.Tag < maxTime).ToList();
+                    app = _approvedScatterSeries.Points.Where(f => periods[i] <= (DateTime)f.Tag && (DateTime)f.Tag < maxTime).ToList();
 
                 }
 
@@ -1974,10 +1968,10 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
         /// <param name="chartAreaName">Name of the chart area to clear.</param>
         private void _ClearChartAreaFromChart(Chart chart, string chartAreaName)
         {
-            List<Series> series = chart.Series.Where(f => f.ChartArea == chartAreaName).ToList();
-            foreach (Series temp in series)
+            List<Series> seriesList = chart.Series.Where(f => f.ChartArea == chartAreaName).ToList();
+            foreach (Series series in seriesList)
             {
-                chart.Series.Remove(temp);
+                chart.Series.Remove(series);
             }
             ChartArea area = chart.ChartAreas.FirstOrDefault(f => f.Name == chartAreaName);
             if (area != null)
@@ -2006,19 +2000,19 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             _hqScatterAdvancedChart.ChartAreas.Add(hqArea);
             _hqScatterAdvancedChart.Legends.Add(_AddNewLegendArea(_hqApprovedChartAreaName));
 
-            Series temp = _CreateScatterSeries(_hqApproved);
-            temp.ChartType = SeriesChartType.Point;
+            Series approvedSeries = _CreateScatterSeries(_hqApproved);
+            approvedSeries.ChartType = SeriesChartType.Point;
 
             foreach (DataPoint item in _hqScatterChart.Series[_hqApproved].Points)
             {
-                temp.Points.AddXY(item.YValues[0], item.XValue);
-                temp.Points[temp.Points.Count - 1].Tag = item.Tag;
+                approvedSeries.Points.AddXY(item.YValues[0], item.XValue);
+                approvedSeries.Points[approvedSeries.Points.Count - 1].Tag = item.Tag;
             }
 
-            temp.ChartArea = _hqApprovedChartAreaName;
-            temp.Legend = _hqApprovedChartAreaName;
-            temp.Color = Color.SteelBlue;
-            _hqScatterAdvancedChart.Series.Add(temp);
+            approvedSeries.ChartArea = _hqApprovedChartAreaName;
+            approvedSeries.Legend = _hqApprovedChartAreaName;
+            approvedSeries.Color = Color.SteelBlue;
+            _hqScatterAdvancedChart.Series.Add(approvedSeries);
             return hqArea;
         }
 
@@ -2048,16 +2042,15 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
         private  double? _CalculateQ(DateTime date, double waterLevel)
         {
 
-            KeyValuePair<DateTime[], Dictionary<double?[], IRatingCurveSegment>> keyValue = _dicRCRelations.FirstOrDefault(f => date >= Convert.ToDateTime(f.Key[0]) && date < Convert.ToDateTime(f.Key[1]));
+            KeyValuePair<DateTime[], Dictionary<double?[], IRatingCurveSegment>> keyValue = _dicRCRelations.FirstOrDefault(f => date >= f.Key[0] && date < f.Key[1]);
             if (keyValue.Key != null && keyValue.Value != null)
             {
                 Dictionary<double?[], IRatingCurveSegment> dic = keyValue.Value;
                 KeyValuePair<double?[], IRatingCurveSegment> findValue = dic.FirstOrDefault(f => waterLevel >= Convert.ToDouble(f.Key[0]) && waterLevel < Convert.ToDouble(f.Key[1]));
                 if (findValue.Key != null && findValue.Value != null)
                 {
-                    double? result = RCCalculate.QCalculate(waterLevel, findValue.Value.CValue,
+                    return RCCalculate.QCalculate(waterLevel, findValue.Value.CValue,
                         findValue.Value.nValue, findValue.Value.H0Value);
-                    return result;
                 }
 
             }
@@ -2139,9 +2132,9 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                 if (qValuePair != null && qValuePair.YValue!=null && hValuePair.YValue != null)
                 {
                     DataPoint point = new DataPoint();
-                    point.XValue = (double)qValuePair.YValue.Value;
-                    point.YValues = new double[] { (double)hValuePair.YValue.Value };
-                    point.Tag = (DateTime)hValuePair.XValue;
+                    point.XValue = qValuePair.YValue.Value;
+                    point.YValues = new double[] { hValuePair.YValue.Value };
+                    point.Tag = hValuePair.XValue;
                     series.Points.Add(point);
                 }
             }
@@ -2237,8 +2230,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                                 double? discharge = RCCalculate.QCalculate(level, segment.CValue, segment.nValue, segment.H0Value);
                                 if (discharge != null)
                                 {
-                                    double temp = Convert.ToDouble(discharge);
-                                    discharge = double.Parse(temp.ToString("f4"));
+                                    discharge = double.Parse(discharge.Value.ToString("f4"));
                                     series.Points.AddXY(discharge, level);
                                     break;
                                 }
