@@ -54,7 +54,7 @@ namespace LANNOLOR.Solutions.Generic
 						form.AcceptButton = button;
 					form.CancelButton = button;
 				}
-				return (DialogResult)(int)form.ShowDialog();
+				return (DialogResult)form.ShowDialog();
 			}
 		}
 	}

@@ -164,26 +164,26 @@ namespace LANNOLOR.Solutions.GaugeManager.Business
 		}
 
 		
-		private void _FeatureClassList_FeatureClassCopyPasted(object arg1, object arg2)
+		private void _FeatureClassList_FeatureClassCopyPasted(object targetFeatureClassId, object sourceFeatureClassId)
 		{
 			var gisModule = (IGISModule)_app.Modules.Get(typeof(IGISModule));
 
 			if (gisModule != null)
 			{
-				var sourceFeatureClass = gisModule.FeatureClassList.Fetch(arg2);
-				var targetFeatureClass = gisModule.FeatureClassList.Fetch(arg1);
+				var sourceFeatureClass = gisModule.FeatureClassList.Fetch(sourceFeatureClassId);
+				var targetFeatureClass = gisModule.FeatureClassList.Fetch(targetFeatureClassId);
 
 				if (sourceFeatureClass != null && targetFeatureClass != null)
 				{
 					var query = new Query();
-					query.Add(new QueryElement("FeatureClassId", arg2, QueryOperator.Equal));
+					query.Add(new QueryElement("FeatureClassId", sourceFeatureClassId, QueryOperator.Equal));
 					var rcfaList = RatingCurveFeatureAssociationList.Fetch(query);
 
 					foreach (var item in rcfaList)
 					{
 						var newRatingCurveFeatureAssociation = RatingCurveFeatureAssociationList.CreateNew();
 
-						newRatingCurveFeatureAssociation.FeatureClassId = arg1;
+						newRatingCurveFeatureAssociation.FeatureClassId = targetFeatureClassId;
 
 						var oldFeature = sourceFeatureClass.Fetch(item.FeatureId);
 						var index = sourceFeatureClass.FetchAll().IndexOf(oldFeature);
