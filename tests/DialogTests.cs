@@ -1,4 +1,4 @@
-// Issue 4's jobs (managing rating curves and their H/Q data), each run through RatingCurveControl and its dialogs
+// Managing rating curves and their H/Q data, each run through RatingCurveControl and its dialogs
 // as the example joins them; the dialogs are answered from the test (TestHost.On / OnDialog).
 using System;
 using System.Collections.Generic;

@@ -17,7 +17,7 @@ using ToolsText = LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool.Tools;
 namespace LANNOLOR.Solutions.GaugeManager.Tests
 {
 	/// <summary>
-	/// Issue 5: fitting rating-curve segments with EditRatingCurveForm and applying them, through RatingCurveControl.
+	/// Fitting rating-curve segments with EditRatingCurveForm and applying them, through RatingCurveControl.
 	/// Approved pairs every 14 days from 2021-01-01 on Q = 5 (H - 0.2)^1.6; fixed one-year periods give 2021 and 2022-...
 	/// </summary>
 	public class FitTests

@@ -11,7 +11,7 @@ using HostApplication = LANNOLOR.Solutions.Generic.Application;
 
 namespace LANNOLOR.Solutions.GaugeManager.Tests
 {
-	/// <summary>Issue 2: the Gauge Manager module as the host starts and calls it, on the host stand-in.</summary>
+	/// <summary>The Gauge Manager module as the host starts and calls it, on the host stand-in.</summary>
 	public class ModuleTests
 	{
 		#region Fields

@@ -20,7 +20,7 @@ using ToolsText = LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool.Tools;
 
 namespace LANNOLOR.Solutions.GaugeManager.Tests
 {
-	/// <summary>Issue 3: the Rating Curve tool run as the example runs it, on the host stand-in.</summary>
+	/// <summary>The Rating Curve tool run as the example runs it, on the host stand-in.</summary>
 	public class ToolTests
 	{
 		private const string _gauges = "Stream gauges";
