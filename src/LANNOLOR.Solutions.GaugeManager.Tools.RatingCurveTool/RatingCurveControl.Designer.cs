@@ -295,7 +295,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
 			this._textBoxHob.Name = "_textBoxHob";
 			this._textBoxHob.ReadOnly = true;
 			this._textBoxHob.Size = new Size(222, 20);
-			this._textBoxHob.MouseHover += new System.EventHandler(this._LabelHobs_MouseHover);
+			this._textBoxHob.MouseHover += new System.EventHandler(this._TextBoxActiveTS_MouseHover);
 			this._labelQ.AutoSize = true;
 			this._labelQ.Location = new Point(6, 77);
 			this._labelQ.Name = "_labelQ";
@@ -305,7 +305,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
 			this._textBoxQcalc.Name = "_textBoxQcalc";
 			this._textBoxQcalc.ReadOnly = true;
 			this._textBoxQcalc.Size = new Size(222, 20);
-			this._textBoxQcalc.MouseHover += new System.EventHandler(this._LabelHobs_MouseHover);
+			this._textBoxQcalc.MouseHover += new System.EventHandler(this._TextBoxActiveTS_MouseHover);
 			// panel4: save
 			this.panel4.Controls.Add(this.label3);
 			this.panel4.Controls.Add(this._btnSave);

@@ -127,7 +127,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             }
             _HideLegendCheck();
         }
-        private void _LabelHobs_MouseHover(object sender, System.EventArgs e)
+        private void _TextBoxActiveTS_MouseHover(object sender, System.EventArgs e)
         {
             TextBox tb = sender as TextBox;
             if (tb != null)
