@@ -225,6 +225,17 @@ namespace LANNOLOR.Solutions.GaugeManager.Tests
                 foreach (string warning in new[] { string.Format(Texts.RatingCurveName_Null_Error, ""),
                     string.Format(Texts.RatingCurveNameExist_Error, "RC1"), Texts.RatingCurveNameTSExist_Error })
                     Assert.Contains(TestHost.Seen, s => s.Contains(warning));
+
+                // the curves' group gone while the dialog is open: Create warns, the dialog stays open and no curve is listed
+                TestHost.On<NewRatingCurveForm>(f =>
+                {
+                    v.Ts.TimeSeriesGroupList.Delete(v.Ts.TimeSeriesGroupList.Fetch("/Rating curves").Id);
+                    _Name(f, "RC2");
+                    TestHost.Press(f, "Cancel");
+                });
+                v.Click("_toolStripButtonAddRC");
+                Assert.Null(v.Curve("RC2"));
+                Assert.Equal(new object[] { "RC1" }, v.Combo.Items.Cast<object>());
             });
         }
 
@@ -320,6 +331,21 @@ namespace LANNOLOR.Solutions.GaugeManager.Tests
                 grid.Rows[0].Selected = grid.Rows[1].Selected = true;
                 _Invoke(grid, "ProcessDataGridViewKey", new KeyEventArgs(Keys.Delete));
                 Assert.Equal(new[] { 2, 0 }, new[] { removed, grid.Rows.Count });
+
+                // a read-only grid offers no row menu; "Add row below" on an empty grid adds one row
+                grid.ReadOnly = true;
+                _Invoke(grid, "OnColumnHeaderMouseClick", new DataGridViewCellMouseEventArgs(0, -1, 5, 5, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0)));
+                Assert.False(grid.ContextMenuStrip.Visible);
+                grid.ReadOnly = false;
+                TestHost.Click(table, "_toolStripMenuItemAddValueBelow");
+                Assert.Equal(1, grid.Rows.Count);
+                // a date moved in a row below one with no H: that row's own point moves
+                table.AddRow();
+                _Type(grid, 0, 0, "2018-03-01");
+                _Type(grid, 0, 1, "2019-03-01");
+                _Type(grid, 1, 1, "1");
+                _Type(grid, 0, 1, "2020-03-01");
+                Assert.Equal(new[] { _d2020.ToOADate() }, v.Get<Series>("_hrawSeries").Points.Select(p => p.XValue));
             });
         }
 
@@ -344,9 +370,11 @@ namespace LANNOLOR.Solutions.GaugeManager.Tests
                 }
                 // the format error closed without OK: the import goes on and leaves out the bad row
                 _ImportDialogs("BadNum");
-                TestHost.On<DataFormatErrorForm>(f => TestHost.Later(f, () => f.DialogResult = System.Windows.Forms.DialogResult.Cancel));
+                DataFormatErrorForm error = null;
+                TestHost.On<DataFormatErrorForm>(f => { error = f; TestHost.Later(f, () => f.DialogResult = System.Windows.Forms.DialogResult.Cancel); });
                 v.Click("_tsmImportFromSP");
                 Assert.Equal(new object[] { new DateTime(2020, 1, 1) }, _Column(v.Grid, 0));
+                Assert.True(error.IsDisposed);
 
                 _ImportDialogs("DayFirst");
                 TestHost.On<DateFormatForm>(f => { TestHost.Get<TextBox>(f, "_txtFormat").Text = "dd/MM/yyyy"; TestHost.Press(f, "OK"); });
@@ -362,7 +390,8 @@ namespace LANNOLOR.Solutions.GaugeManager.Tests
             {
                 View v = _Open();
                 _NewCurve(v, "RC1", "G1");
-                TestHost.On<TimeseriesSelector>(f => _Pick(f, "H1"));
+                TimeseriesSelector hSelector = null;
+                TestHost.On<TimeseriesSelector>(f => { hSelector = f; _Pick(f, "H1"); });
                 TestHost.On<TimeseriesSelector>(f =>
                 {
                     TestHost.Get<Control>(_Builder(f), "_valueControl").Text = "Q1";
@@ -372,11 +401,13 @@ namespace LANNOLOR.Solutions.GaugeManager.Tests
                 v.Click("_tsmImportFromTMS");
                 Assert.Equal(new object[] { 1.1, 1.2 }, _Column(v.Grid, 1));
                 Assert.Equal(new object[] { 5.5, 6.5 }, _Column(v.Grid, 3));
+                Assert.True(hSelector.IsDisposed);
 
                 var selector = new TimeseriesSelector(v.Shell, null);
                 selector.Show();
                 TestHost.Get<Control>(_Builder(selector), "_valueControl").Text = "H1";
                 TestHost.All<Button>(selector).Single(b => b.Name == "Save").PerformClick();
+                Assert.True(selector.IsModified);
                 var doc = new XmlDocument();
                 var root = (XmlElement)doc.AppendChild(doc.CreateElement("View"));
                 selector.Serialize(root);
@@ -459,6 +490,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tests
                 v.Click("_toolStripButtonEditPeriod");
                 v.Click("_itemRawScatter");
                 Assert.Contains(rawScatter, scatter.Series);
+                Assert.All(chart.Series, s => Assert.False(s.IsVisibleInLegend));
                 Assert.Contains(v.Get<List<Series>>("_scatterAdvancedSeriesRaw")[0], v.Get<Chart>("_hqScatterAdvancedChart").Series);
             });
         }
@@ -490,6 +522,25 @@ namespace LANNOLOR.Solutions.GaugeManager.Tests
                 Assert.Equal("/obs/Hobs", v.Ts.TimeSeriesList.GetEntityDescriptor(v.Series(rc.HObservedTimeSeriesId)));
                 Assert.Equal("/Results/Qcalc", v.Ts.TimeSeriesList.GetEntityDescriptor(v.Series(rc.QCalculatedTimeSeriesId)));
                 Assert.True(v.Get<ToolStripMenuItem>("_tsMenuApply").Enabled);
+
+                // a curve with no gauge association: a picked observed series and a new calculated one are stored on it
+                v.Gauges.RatingCurveFeatureAssociationList.Delete(v.Gauges.RatingCurveFeatureAssociationList.FetchRatingCurveFeatureAssociationsForRatingCurve(rc.Id));
+                TestHost.On<ActiveTSForm>(f => TestHost.Press(f, "_btnNewHobs"));
+                TestHost.On<TimeseriesSelector>(f => _Pick(f, "H1"));
+                TestHost.On<ActiveTSForm>(f => TestHost.Press(f, "_btnNewQrc"));
+                TestHost.On<AddTSForm>(f => { TestHost.Get<TextBox>(f, "_txtName").Text = "/Results/Qnew"; TestHost.Press(f, "OK"); });
+                TestHost.On<ActiveTSForm>(f => TestHost.Press(f, "_btnOK"));
+                v.Click("_tsMenuAddTs");
+                rc = v.Curve("RC1");
+                Assert.Equal("/obs/H1", v.Ts.TimeSeriesList.GetEntityDescriptor(v.Series(rc.HObservedTimeSeriesId)));
+                Assert.Equal("/Results/Qnew", v.Ts.TimeSeriesList.GetEntityDescriptor(v.Series(rc.QCalculatedTimeSeriesId)));
+
+                // the curve shown again: hovering its observed series' box shows the full path
+                _NewCurve(v, "RC2", "G2");
+                v.Combo.SelectedItem = "RC1";
+                TextBox hObserved = v.Get<TextBox>("_textBoxHob");
+                _Invoke(hObserved, "OnMouseHover", EventArgs.Empty);
+                Assert.Equal("/obs/H1", v.Get<ToolTip>("_toolTip").GetToolTip(hObserved));
             });
         }
 

@@ -63,8 +63,10 @@ namespace LANNOLOR.Solutions.GaugeManager.Tests
 				IRatingCurve rcA = _AddCurve(app, "RC A", _gauges, 0, 0.5);
 				_AddCurve(app, "RC B", _gauges, 1, 1.0);
 				RCControl view = _Tool("Name").Run(shell);
+				Chart first = TestHost.Get<Chart>(view, "_hqChart");
 
 				TestHost.Get<ToolStripComboBox>(view, "_toolStripComboBoxRC").SelectedItem = "RC B";
+				Assert.True(first.IsDisposed);
 
 				var d = _Data(1.0);
 				Assert.Equal("RC B", TestHost.Get<IRatingCurve>(view, "_ratingCurve").Name);
@@ -132,6 +134,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tests
 			TestHost.RunSta(() =>
 			{
 				Assert.Equal(5 * Math.Pow(1.8, 1.6), RCCalculate.QCalculate(2.0, 5, 1.6, 0.2).Value, 9);
+				Assert.True(double.IsNaN(RCCalculate.QCalculate(null, 5, 1.6, 0.2).Value));
 				Assert.Equal(2.0, RCCalculate.HCalculate(5 * Math.Pow(1.8, 1.6), 5, 1.6, 0.2), 9);
 
 				Assert.Equal(0, RCCalculate.CompareTimesByYearMonthDay(new DateTime(2021, 1, 2, 23, 0, 0), new DateTime(2021, 1, 2, 1, 0, 0)));

@@ -152,20 +152,27 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
 
                     if (_CheckAcriveTS(ts, true))
                     {
-                        IQuery query = new Query();
-                        query.Add(new QueryElement("TimeSeries.Id", ts.Id, QueryOperator.Equal));
-                        query.Add(new QueryElement("FeatureId", _asso.FeatureId, QueryOperator.Equal));
-                        query.Add(new QueryElement("FeatureClassId", _asso.FeatureClassId, QueryOperator.Equal));
+                        IList<ITimeSeriesFeatureAssociation> list = null;
+                        if (_asso != null)
+                        {
+                            IQuery query = new Query();
+                            query.Add(new QueryElement("TimeSeries.Id", ts.Id, QueryOperator.Equal));
+                            query.Add(new QueryElement("FeatureId", _asso.FeatureId, QueryOperator.Equal));
+                            query.Add(new QueryElement("FeatureClassId", _asso.FeatureClassId, QueryOperator.Equal));
 
-                        IList<ITimeSeriesFeatureAssociation> list = _tsModule.TimeSeriesFeatureAssociationList.Fetch(query);
+                            list = _tsModule.TimeSeriesFeatureAssociationList.Fetch(query);
+                        }
                         if (list == null || list.Count == 0)
                         {
-                            ITimeSeriesFeatureAssociation asso = _tsModule.TimeSeriesFeatureAssociationList.CreateNew();
-                            asso.TimeSeriesId = ts.Id;
-                            asso.FeatureId = _asso.FeatureId;
-                            asso.FeatureClassId = _asso.FeatureClassId;
+                            if (_asso != null)
+                            {
+                                ITimeSeriesFeatureAssociation asso = _tsModule.TimeSeriesFeatureAssociationList.CreateNew();
+                                asso.TimeSeriesId = ts.Id;
+                                asso.FeatureId = _asso.FeatureId;
+                                asso.FeatureClassId = _asso.FeatureClassId;
 
-                            _tsModule.TimeSeriesFeatureAssociationList.Add(asso);
+                                _tsModule.TimeSeriesFeatureAssociationList.Add(asso);
+                            }
                             _comHobs.Items.Insert(1, _tsModule.TimeSeriesList.GetEntityDescriptor(ts));
                             _comQrc.Items.Add(_tsModule.TimeSeriesList.GetEntityDescriptor(ts));
                             _comHobs.SelectedIndex = 1;
@@ -255,16 +262,16 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                         asso.FeatureClassId = _asso.FeatureClassId;
 
                         _tsModule.TimeSeriesFeatureAssociationList.Add(asso);
-
-                        string desc = _tsModule.TimeSeriesList.GetEntityDescriptor(ts);
-                        _comQrc.Items.Insert(1, desc);
-                        _comHobs.Items.Add(desc);
-                        _comQrc.SelectedIndex = 1;
-                        _dsDic.Add(desc, ts);
-
-                        _currentRC.QCalculatedTimeSeriesId = ts.Id;
-                        _gaugesModule.RatingCurveList.Update(_currentRC);
                     }
+
+                    string desc = _tsModule.TimeSeriesList.GetEntityDescriptor(ts);
+                    _comQrc.Items.Insert(1, desc);
+                    _comHobs.Items.Add(desc);
+                    _comQrc.SelectedIndex = 1;
+                    _dsDic.Add(desc, ts);
+
+                    _currentRC.QCalculatedTimeSeriesId = ts.Id;
+                    _gaugesModule.RatingCurveList.Update(_currentRC);
                 }
             }
             catch (Exception ex)

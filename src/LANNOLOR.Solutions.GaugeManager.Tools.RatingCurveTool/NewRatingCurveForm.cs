@@ -264,7 +264,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                         }
                     }
 
-                    if (_streamGaugeFT != _map.SelectedFeatures)
+                    if (!_map.SelectedFeatures.Contains(_streamGaugeFT))
                     {
                         _map.SelectedFeatures.StopRemoving -= _SelectedFeature_StopRemoving;
                         _resetSG = false;
@@ -361,6 +361,10 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                 if (_ratingCurve == null)
                 {
                     CreateRatingCurve(_txtRatingName.Text, _streamGaugeFC.Id, _streamGaugeFT.Id);
+                    if (_ratingCurve == null)
+                    {
+                        return;
+                    }
                 }
                 else
                 {
@@ -472,6 +476,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             }
              catch (Exception ex)
              {
+                 _ratingCurve = null;
                  Message.ShowWarningDialog(ex.Message,"Error");
              }            
         }

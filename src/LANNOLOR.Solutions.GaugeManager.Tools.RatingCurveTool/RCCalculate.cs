@@ -8,13 +8,13 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
     {
         public static double? QCalculate(double? level, double? c, double? n, double? h0)
         {
-            double cLog = Math.Log(Convert.ToDouble(c));
+            double? cLog = c.HasValue ? Math.Log(c.Value) : (double?)null;
             double? nLog = n;
 
             double? H1mH0 = level - h0;
 
 
-            double hLog = Math.Log(Convert.ToDouble(H1mH0));
+            double? hLog = H1mH0.HasValue ? Math.Log(H1mH0.Value) : (double?)null;
             nLog *= hLog;
 
             double? qLog = cLog + nLog;

@@ -38,7 +38,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
         {
             if (MessageBox.Show(Tools.Warning_ClearData, Tools.Warning_Caption, MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
-                AddTSForm tsNameForm = new AddTSForm("Select the spreadsheet to import");
+                using AddTSForm tsNameForm = new AddTSForm("Select the spreadsheet to import");
                 if (tsNameForm.ShowDialog() == DialogResult.OK)
                 {
                     try
@@ -65,14 +65,14 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                             }
                             catch
                             {
-                                var err = new DataErrorLinkFormat();
+                                using var err = new DataErrorLinkFormat();
                                 err.ShowDialog();
                                 return false;
                             }
 
                             if (worksheet.Columns.Count != 3)
                             {
-                                var err = new DataErrorLinkFormat();
+                                using var err = new DataErrorLinkFormat();
                                 err.ShowDialog();
                                 return false;
                             }
@@ -87,19 +87,19 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                                 if (readTime == null || string.IsNullOrEmpty(readTime.ToString()))
                                 {
                                     cell = "A" + i.ToString();
-                                    new DataEmptyMessageForm(cell).ShowDialog();
+                                    using (var emptyForm = new DataEmptyMessageForm(cell)) emptyForm.ShowDialog();
                                     return false;                                
                                 }
                                 if (readH == null || string.IsNullOrEmpty(readH.ToString()))
                                 {
                                     cell = "B" + i.ToString();
-                                    new DataEmptyMessageForm(cell).ShowDialog();
+                                    using (var emptyForm = new DataEmptyMessageForm(cell)) emptyForm.ShowDialog();
                                     return false;                                
                                 }
                                 if (readQ == null || string.IsNullOrEmpty(readQ.ToString()))
                                 {
                                     cell = "C" + i.ToString();
-                                    new DataEmptyMessageForm(cell).ShowDialog();
+                                    using (var emptyForm = new DataEmptyMessageForm(cell)) emptyForm.ShowDialog();
                                     return false;                                
                                 }
                                 try
@@ -118,7 +118,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                                     }
                                     else
                                     {
-                                        var form = new DataFormatErrorForm(readTime.ToString(), "A" + i.ToString(), "DateTime");
+                                        using var form = new DataFormatErrorForm(readTime.ToString(), "A" + i.ToString(), "DateTime");
                                         if (form.ShowDialog() == DialogResult.OK)
                                         {
                                             return false;
@@ -129,7 +129,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                                 {
                                     try
                                     {
-                                        var form = new DateFormatForm(readTime.ToString().Trim().Substring(0, 10));
+                                        using var form = new DateFormatForm(readTime.ToString().Trim().Substring(0, 10));
                                         if (form.ShowDialog() == DialogResult.OK)
                                         {
                                             timeFormatChanged = form.Format;
@@ -143,7 +143,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                                     }
                                     catch
                                     {
-                                        DataFormatErrorForm form = new DataFormatErrorForm(readTime.ToString(), "A" + i.ToString(), "time value");
+                                        using DataFormatErrorForm form = new DataFormatErrorForm(readTime.ToString(), "A" + i.ToString(), "time value");
                                         if (form.ShowDialog() == DialogResult.OK)
                                         {
                                             return false;
@@ -156,7 +156,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                                 }
                                 catch
                                 {
-                                    DataFormatErrorForm form = new DataFormatErrorForm(readH.ToString(), "B" + i.ToString(), "number value");
+                                    using DataFormatErrorForm form = new DataFormatErrorForm(readH.ToString(), "B" + i.ToString(), "number value");
                                     if (form.ShowDialog() == DialogResult.OK)
                                     {
                                         return false;
@@ -168,7 +168,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                                 }
                                 catch
                                 {
-                                    DataFormatErrorForm form = new DataFormatErrorForm(readQ.ToString(), "C" + i.ToString(), "number value");
+                                    using DataFormatErrorForm form = new DataFormatErrorForm(readQ.ToString(), "C" + i.ToString(), "number value");
                                     if (form.ShowDialog() == DialogResult.OK)
                                     {
                                         return false;
@@ -542,8 +542,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                     _DataGridView.Rows.Insert(0, newRow);
                     _DataGridView.Rows[0].Selected = true;
                 }
-
-                if (_DataGridView.SelectedRows.Count == 1)
+                else if (_DataGridView.SelectedRows.Count == 1)
                 {
                     DataGridViewRow row = _DataGridView.SelectedRows[0];
                     if (_DataGridView.IsCurrentCellDirty)
@@ -607,7 +606,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             if (_DataGridView.ReadOnly)
             {
                 _DataGridView.RowHeaderMouseClick -= _DataGridView_RowHeaderMouseClick;
-                _DataGridView.ColumnHeaderMouseClick +=_DataGridView_RowHeaderMouseClick;
+                _DataGridView.ColumnHeaderMouseClick -=_DataGridView_RowHeaderMouseClick;
                 _DataGridView.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             }
             else

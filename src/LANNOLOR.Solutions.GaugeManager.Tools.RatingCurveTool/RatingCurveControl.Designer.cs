@@ -18,6 +18,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
 			this._btnMenuMain = new Button();
 			this.label1 = new Label();
 			this._contextMenuMain = new ContextMenuStrip(this.components);
+			this._toolTip = new ToolTip(this.components);
 			this._menuSettings = new ToolStripMenuItem();
 			this._tsMenuApply = new ToolStripMenuItem();
 			this._tsMenuAddTs = new ToolStripMenuItem();

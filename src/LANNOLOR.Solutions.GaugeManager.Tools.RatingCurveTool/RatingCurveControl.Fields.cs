@@ -34,6 +34,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
 		private Button _btnMenu;
 		private Label label1;
 		private ContextMenuStrip _contextMenuMain;
+		private ToolTip _toolTip;
 		private ToolStripMenuItem _menuSettings;
 		private ToolStripMenuItem _tsMenuApply;
 		private Panel panel2;

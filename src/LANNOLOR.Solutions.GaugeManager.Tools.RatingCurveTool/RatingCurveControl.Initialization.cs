@@ -132,8 +132,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             TextBox tb = sender as TextBox;
             if (tb != null)
             {
-                ToolTip toolTip = new ToolTip();
-                toolTip.SetToolTip(tb, tb.Text);
+                _toolTip.SetToolTip(tb, tb.Text);
             }
         }
         #endregion
@@ -579,6 +578,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             tcDT.Initialize(_shell);
             _tablePanel.Visible = true;
 
+            _hqRADataView?.Dispose();
             _panelDT.Controls.Clear();
             
             tcDT.Dock = DockStyle.Fill;

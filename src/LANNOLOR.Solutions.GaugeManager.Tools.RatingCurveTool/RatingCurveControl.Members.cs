@@ -19,10 +19,10 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
 
 		private void _TsmImportFromTMS_Click(object sender, EventArgs e)
 		{
-			TimeseriesSelector hSelector = new TimeseriesSelector(_shell, null) { Text = "Select the H time series" };
+			using TimeseriesSelector hSelector = new TimeseriesSelector(_shell, null) { Text = "Select the H time series" };
 			if (hSelector.ShowDialog() != System.Windows.Forms.DialogResult.OK || hSelector.Dataseries == null)
 				return;
-			TimeseriesSelector qSelector = new TimeseriesSelector(_shell, null) { Text = "Select the Q time series" };
+			using TimeseriesSelector qSelector = new TimeseriesSelector(_shell, null) { Text = "Select the Q time series" };
 			if (qSelector.ShowDialog() != System.Windows.Forms.DialogResult.OK || qSelector.Dataseries == null)
 				return;
 			_tcDT.ImportFromTimeSeries(hSelector.Dataseries, qSelector.Dataseries);

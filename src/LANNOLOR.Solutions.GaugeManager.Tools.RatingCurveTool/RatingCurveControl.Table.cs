@@ -309,8 +309,10 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                                     
                                     if (!string.IsNullOrEmpty(_oldtime))
                                     {                                                                      
-                                        _SetSeries(_hqChart, dataGridView.Columns[i].Name, dataGridView[0, e.RowIndex].Value, dataGridView[i, e.RowIndex].Value, date, e.RowIndex);
-                                        _SetDS(dataGridView.Columns[i].Name, (DateTime)dataGridView[0, e.RowIndex].Value, dataGridView[i, e.RowIndex].Value, e.RowIndex);
+                                        _DeleteSeriesPoint(_hqChart, dataGridView.Columns[i].Name, DateTime.Parse(_oldtime));
+                                        _DeleteTSValue(dataGridView.Columns[i].Name, DateTime.Parse(_oldtime));
+                                        _SetSeries(_hqChart, dataGridView.Columns[i].Name, dataGridView[0, e.RowIndex].Value, dataGridView[i, e.RowIndex].Value, date, -1);
+                                        _SetDS(dataGridView.Columns[i].Name, (DateTime)dataGridView[0, e.RowIndex].Value, dataGridView[i, e.RowIndex].Value, -1);
                                     }
                                     else
                                     {
@@ -550,6 +552,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
         }
         private void _CreateQandHChart()
         {
+            _hqChart?.Dispose();
             _hqChart = new Chart();
 
             _hqChart.Name = _hqChartName;
@@ -615,6 +618,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
 
         private void _CreateQHScatterChart()
         {
+            _hqScatterChart?.Dispose();
             _hqScatterChart = new Chart();
 
             _hqScatterChart.Name = _hqScatterChartName;
@@ -646,6 +650,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
 
         private void _CreateHqScatterAdvancedChart()
         {
+            _hqScatterAdvancedChart?.Dispose();
             _hqScatterAdvancedChart = new Chart();
 
             _hqScatterAdvancedChart.Name = _hqScatterAdvancedChartName;

@@ -310,11 +310,11 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                 }
                 if (this._itemHideLegend.Checked)
                 {
-                    this._SetLegendVisible(this._hqChart, true);
+                    this._SetLegendVisible(this._hqChart, false);
                }
                 else
                 {
-                    this._SetLegendVisible(this._hqChart, false);
+                    this._SetLegendVisible(this._hqChart, true);
                    
                 }
             }

@@ -1182,6 +1182,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
             table.Initialize(_shell);
             // add control 
             _tablePanel.Visible = true;
+            _hqRADataView?.Dispose();
             _tablePanel.Controls.Clear();
             _tablePanel.Controls.Add(table.CustomView);
             _hqRADataView = table.CustomView;
@@ -1446,6 +1447,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                 if (e.ColumnIndex > -1 && e.RowIndex > -1)
                 {
                     DataGridView dataGridView = sender as DataGridView;
+                    if (dataGridView[0, e.RowIndex].Value == null) return;
                     DateTime date = (DateTime)dataGridView[0, e.RowIndex].Value;
                     if (_hqChart != null)
                     {
@@ -1623,6 +1625,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
         /// </summary>
         private void _CreateQandHChart()
         {
+            _hqChart?.Dispose();
             _hqChart = new Chart();
             _hqChart.Name = _hqChartName;
             _hqChart.Dock = DockStyle.Fill;
@@ -1675,6 +1678,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
         /// </summary>
         private void _CreateQHScatterChart()
         {
+            _hqScatterChart?.Dispose();
             _hqScatterChart = new Chart();
             _hqScatterChart.Name = _hqScatterChartName;
             _hqScatterChart.Dock = DockStyle.Fill;
@@ -1705,6 +1709,7 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
         private void _CreateHqScatterAdvancedChart()
         {
                         
+            _hqScatterAdvancedChart?.Dispose();
             _hqScatterAdvancedChart = new Chart();
             _hqScatterAdvancedChart.Name = _hqScatterAdvancedChartName;
             _hqScatterAdvancedChart.Dock = DockStyle.Fill;

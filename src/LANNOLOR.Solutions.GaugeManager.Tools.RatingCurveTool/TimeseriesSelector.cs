@@ -176,9 +176,9 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
         {
             try
             {
+                IsModified = modify;
                 if (Modified != null)
                 {
-                    IsModified = modify;
                     Modified(this, new EventArgs());
                 }
             }
