@@ -309,16 +309,12 @@ namespace LANNOLOR.Solutions.GaugeManager.Tools.RatingCurveTool
                                     
                                     if (!string.IsNullOrEmpty(_oldtime))
                                     {                                                                      
-                                        _DeleteSeriesPoint(_hqChart, dataGridView.Columns[i].Name, DateTime.Parse(_oldtime));
-                                        _DeleteTSValue(dataGridView.Columns[i].Name, DateTime.Parse(_oldtime));
-                                        _SetSeries(_hqChart, dataGridView.Columns[i].Name, dataGridView[0, e.RowIndex].Value, dataGridView[i, e.RowIndex].Value, date, -1);
-                                        _SetDS(dataGridView.Columns[i].Name, (DateTime)dataGridView[0, e.RowIndex].Value, dataGridView[i, e.RowIndex].Value, -1);
+                                        var oldDate = DateTime.Parse(_oldtime);
+                                        _DeleteSeriesPoint(_hqChart, dataGridView.Columns[i].Name, oldDate);
+                                        _DeleteTSValue(dataGridView.Columns[i].Name, oldDate);
                                     }
-                                    else
-                                    {
-                                        _SetSeries(_hqChart, dataGridView.Columns[i].Name, dataGridView[0, e.RowIndex].Value, dataGridView[i, e.RowIndex].Value, date, -1);
-                                        _SetDS(dataGridView.Columns[i].Name, (DateTime)dataGridView[0, e.RowIndex].Value, dataGridView[i, e.RowIndex].Value, -1);
-                                    }
+                                    _SetSeries(_hqChart, dataGridView.Columns[i].Name, dataGridView[0, e.RowIndex].Value, dataGridView[i, e.RowIndex].Value, date, -1);
+                                    _SetDS(dataGridView.Columns[i].Name, (DateTime)dataGridView[0, e.RowIndex].Value, dataGridView[i, e.RowIndex].Value, -1);
                                     
                                 }
                                 _oldtime = string.Empty;
